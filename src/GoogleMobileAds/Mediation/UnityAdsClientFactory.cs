@@ -1,0 +1,15 @@
+using GoogleMobileAds.Common.Mediation.UnityAds;
+
+namespace GoogleMobileAds.Mediation
+{
+    public class UnityAdsClientFactory
+    {
+        /// <summary>
+        /// Always returns the Android Unity Ads client singleton; there is no platform check.
+        /// </summary>
+        public static IUnityAdsClient UnityAdsInstance ()
+        {
+            return GoogleMobileAds.Android.Mediation.UnityAds.UnityAdsClient.Instance;
+        }
+    }
+}

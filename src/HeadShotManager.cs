@@ -1,0 +1,18 @@
+using UnityEngine;
+using kk.BasicMobileScripts;
+using UnityEngine.UI;
+
+public class HeadShotManager : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+       
+    }
+	
+	// Update is called once per frame
+	void Update () {
+
+    }
+
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class warning : MonoBehaviour
+{
+
+    public GameObject w;
+    public GameObject x;
+    public GameObject y;
+
+    bool shown;
+    bool act;
+
+    /// <summary>
+    /// w stays visible only while an Enemy-tagged collider is inside.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Enemy"))
+        {
+            w.SetActive(true);
+        }
+
+        // The tip runs once, on the first entry of any collider after ACTIVVV, tagged or not. y
+        // must carry ftueTip.
+        if (!shown && act)
+        {
+            shown = true;
+
+            if (x != null)
+            {
+                x.SetActive(true);
+            }
+
+            if (y != null)
+            {
+                y.gameObject.GetComponent<ftueTip>().STARTED(0);
+            }
+        }
+    }
+
+    public void ACTIVVV()
+    {
+        act = true;
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("Enemy"))
+        {
+            w.SetActive(false);
+        }
+    }
+
+}
