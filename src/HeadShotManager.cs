@@ -1,5 +1,4 @@
 using UnityEngine;
-using kk.BasicMobileScripts;
 using UnityEngine.UI;
 
 public class HeadShotManager : MonoBehaviour {

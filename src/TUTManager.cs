@@ -4,24 +4,6 @@ using System.Collections;
 using UnityStandardAssets.CrossPlatformInput;
 using System.Collections.Generic;
 
-/// <summary>
-/// One tutorial step: its UI, its message and the events run at start and on completion.
-/// </summary>
-[System.Serializable]
-public class TutElement
-{
-    public string MSGText;
-    public float waitForMSG = .2f;
-    public float waitAtStart;
-    public bool AutoContinue;
-    public GameObject UIElement;
-
-    [Space (10)]
-    public UnityEvent OnStart;
-    public UnityEvent OnComplete;
-
-}
-
 public class TUTManager : MonoBehaviour
 {
 
