@@ -388,6 +388,26 @@ namespace UnityEngine
             if (activeScene == scene) activeScene = loadedScenes.FirstOrDefault();
         }
 
+        /// <summary>As the engine's deserialization does: serialized fields left null get an empty value.</summary>
+        internal static void InitSerializedFields(object target)
+        {
+            for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(target) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !ft.IsAbstract && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(ft);
+                        InitSerializedFields(value);
+                        f.SetValue(target, value);
+                    }
+                }
+        }
+
         // ----- cloning -----
 
         internal static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object

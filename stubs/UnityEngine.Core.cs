@@ -97,6 +97,7 @@ namespace UnityEngine
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
+            Engine.InitSerializedFields(c);
             components.Add(c);
             Engine.ComponentAdded(c);
             return c;
