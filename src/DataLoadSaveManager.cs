@@ -18,7 +18,7 @@ public class DataLoadSaveManager : MonoBehaviour
     }
     public void OnEnable()
     {
-
+        EventManager.StartListening("SaveLoad", saveLoadListener);
     }
     public void Save()
     {
@@ -26,7 +26,7 @@ public class DataLoadSaveManager : MonoBehaviour
     }
     public void OnDisable()
     {
-
+        EventManager.StopListening("SaveLoad", saveLoadListener);
     }
     /// <summary>
     /// Static, so any subclass can call it; reloading replaces the data reference, and code holding

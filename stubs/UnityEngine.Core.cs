@@ -146,7 +146,14 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public static GameObject Find(string name) => Engine.ActiveGameObjects().FirstOrDefault(g => g.name == name);
+        /// <summary>Finds an active object by name, or by a path of names ending in it ("Parent/Child").</summary>
+        public static GameObject Find(string name) => Engine.ActiveGameObjects().FirstOrDefault(g => MatchesPath(g.transform, name.Split('/')));
+        static bool MatchesPath(Transform t, string[] path)
+        {
+            for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.name != path[i]) return false;
+            return true;
+        }
         public static GameObject FindGameObjectWithTag(string tag) => Engine.ActiveGameObjects().FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.ActiveGameObjects().Where(g => g.tag == tag).ToArray();
     }

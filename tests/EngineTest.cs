@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>Gives each test a fresh engine and its own save folder.</summary>
 public abstract class EngineTest : IDisposable
@@ -19,6 +20,20 @@ public abstract class EngineTest : IDisposable
         Engine.Reset();
         if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
     }
+
+    /// <summary>Loads the content and the first scene as the start does, beginning at the given scene.</summary>
+    protected static void StartAt(string scene)
+    {
+        Content.Load();
+        Scenes.Register();
+        Engine.LoadScene("Persistent");
+        Object.FindObjectOfType<SceneManagerScript>().startingSceneName = scene;
+        Engine.RunSeconds(1.2f);
+    }
+
+    protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static GameObject Named(string name) => GameObject.Find(name);
+    protected static string TextOf(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
     protected string SavePath => Path.Combine(saveDir, Application.identifier + ".txt");
 }
