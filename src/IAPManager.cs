@@ -18,6 +18,7 @@ public class IAPManager : DataLoadSaveManager
     IslandButtonScript[] islandList;
     private void Awake()
     {
+        base.Awake();
         instance = this;
     }
 

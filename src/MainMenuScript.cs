@@ -16,6 +16,8 @@ public class MainMenuScript : DataLoadSaveManager
     {
         SetAndShowCurrency();
         GameAnalytics.Initialize();
+        showCurrencyListener = SetAndShowCurrency;
+        EventManager.StartListening("ShowAllCurrency", showCurrencyListener);
 
         //Setting and requesting For Monetization
 
@@ -28,6 +30,7 @@ public class MainMenuScript : DataLoadSaveManager
     }
     void OnDisable()
     {
+        EventManager.StopListening("ShowAllCurrency", showCurrencyListener);
         if (AdsPlugin.Instance)
         {
             AdsPlugin.Instance.onCompleteRewardedVideo -= GiveReward;
