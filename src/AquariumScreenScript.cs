@@ -230,18 +230,28 @@ public class AquariumManager : DataLoadSaveManager
         aquriumUIFishList[data.fishTankData[SelectedTankIndex].fishInTank[SelectedFishIndex].fishTankScriptables.FishId].SetActive(true);
     }
     /// <summary>
-    /// SelectedFishIndex is the fish's index within its tank, yet it also indexes the flattened
-    /// button lists, so the two only line up for the first unlocked tank.
+    /// SelectedFishIndex is the fish's index within its tank, while the button lists run over all
+    /// unlocked tanks, so the sold fish's button is looked up by its tank and fish index.
     /// </summary>
     public void SellSelectedFishYesButton()
     {
         data.gold += (uint)data.fishTankData[SelectedTankIndex].fishInTank[SelectedFishIndex].fishSellingGoldCoins;
-        Destroy(aquriumButtonFishList[SelectedFishIndex]);
-        aquriumFishList.RemoveAt(SelectedFishIndex);
-        aquriumButtonFishList.RemoveAt(SelectedFishIndex);
-        // Later fish in this tank move down one place, so other buttons' stored fishIndex values
-        // no longer match the data.
+        int listIndex = aquriumButtonFishList.FindIndex(b => b.GetComponent<AquriumFishButtonScript>().tankIndex == SelectedTankIndex && b.GetComponent<AquriumFishButtonScript>().fishIndex == SelectedFishIndex);
+        // Hidden first, so the button saves this fish while its indexes still point at it.
+        aquriumButtonFishList[listIndex].SetActive(false);
+        Destroy(aquriumButtonFishList[listIndex]);
+        aquriumFishList.RemoveAt(listIndex);
+        aquriumButtonFishList.RemoveAt(listIndex);
         data.fishTankData[SelectedTankIndex].fishInTank.RemoveAt(SelectedFishIndex);
+        // Later fish in this tank move down one place, and so do their buttons.
+        foreach (GameObject button in aquriumButtonFishList)
+        {
+            AquriumFishButtonScript fishButton = button.GetComponent<AquriumFishButtonScript>();
+            if (fishButton.tankIndex == SelectedTankIndex && fishButton.fishIndex > SelectedFishIndex)
+            {
+                fishButton.fishIndex--;
+            }
+        }
         aquriumUiElements.fishPropetiesPanel.SetActive(false);
         ShowCurrency();
     }
@@ -255,10 +265,12 @@ public class AquariumManager : DataLoadSaveManager
         fishdata.jsonDate = JsonUtility.ToJson((JsonDateTime)DateTime.Now);
         fishdata.fishSellingGoldCoins = fishdata.fishTankScriptables.fishMinimumSellCost;
         fishdata.remaingTimeToFullGrowth = 0;
-        SaveLoad();
+        // Saved before the button is made, since its Awake reloads the shared data.
         data.fishTankData[0].fishInTank.Add(fishdata);
+        SaveLoad();
         AquriumFishButtonScript aquriumFish = Instantiate(fishButtonPrefab, fishListHolder).GetComponent<AquriumFishButtonScript>();
-        aquriumFish.SetAquariumFishData(0, 2);
+        aquriumFish.SetAquariumFishData(0, data.fishTankData[0].fishInTank.Count - 1);
+        aquriumButtonFishList.Add(aquriumFish.gameObject);
         SaveLoad();
     }
     /// <summary>

@@ -83,7 +83,7 @@ public class AquriumFishButtonScript : DataLoadSaveManager
         // An empty stamp counts as no time away.
         if (data.fishTankData[tankIndex].fishInTank[fishIndex].jsonDate == "")
         {
-            previousTime = System.DateTime.Now;
+            previousTime = System.DateTime.UtcNow;
         }
         else
         {
@@ -91,7 +91,8 @@ public class AquriumFishButtonScript : DataLoadSaveManager
             previousTime = JsonUtility.FromJson<JsonDateTime>(data.fishTankData[tankIndex].fishInTank[fishIndex].jsonDate);
         }
 
-        currentTime = System.DateTime.Now;
+        // The stamp reads back as UTC, so the time away is measured in UTC too.
+        currentTime = System.DateTime.UtcNow;
         timeDelta = currentTime - previousTime;
 
         // Growth time is the time away plus the stored progress, clamped to the tank's

@@ -22,9 +22,10 @@ public abstract class EngineTest : IDisposable
     }
 
     /// <summary>Loads the content and the first scene as the start does, beginning at the given scene.</summary>
-    protected static void StartAt(string scene)
+    protected static void StartAt(string scene, System.Action<PlayerData> prepare = null)
     {
-        Content.Load();
+        PlayerData defaults = Content.Load().defaults;
+        prepare?.Invoke(defaults);
         Scenes.Register();
         Engine.LoadScene("Persistent");
         Object.FindObjectOfType<SceneManagerScript>().startingSceneName = scene;
@@ -34,6 +35,17 @@ public abstract class EngineTest : IDisposable
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     protected static GameObject Named(string name) => GameObject.Find(name);
     protected static string TextOf(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
+    /// <summary>A fish as the game stores it in a tank, stamped the given seconds ago.</summary>
+    protected static FishInTankData TankFish(int fishId, double secondsAgo, float progress = 0f)
+    {
+        FishScriptable fish = Content.Current.fish[fishId];
+        return new FishInTankData
+        {
+            fishTankScriptables = fish, fishLength = fish.minFishLength, fishSellingGoldCoins = fish.fishMinimumSellCost,
+            remaingTimeToFullGrowth = progress, jsonDate = JsonUtility.ToJson((JsonDateTime)System.DateTime.Now.AddSeconds(-secondsAgo))
+        };
+    }
 
     protected string SavePath => Path.Combine(saveDir, Application.identifier + ".txt");
 }
