@@ -22,9 +22,9 @@ public class GamePlayFTUE : MonoBehaviour
 
     private void Start()
     {
-        // A missing key reads as 0, so the tutorial runs until GamePlayFTUECompleted is set to a
+        // A missing key reads as 0, so the tutorial runs until GamePlayFtueCompleted is set to a
         // nonzero value.
-        if (PlayerPrefs.GetInt("GamePlayFTUECompleted")==0)
+        if (PlayerPrefs.GetInt("GamePlayFtueCompleted")==0)
         {
             
             isGamePlayFTUE = true;

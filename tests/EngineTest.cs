@@ -47,5 +47,10 @@ public abstract class EngineTest : IDisposable
         };
     }
 
+    protected static void SetField(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+    protected static T GetField<T>(object target, string field) =>
+        (T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+
     protected string SavePath => Path.Combine(saveDir, Application.identifier + ".txt");
 }
