@@ -96,5 +96,7 @@ public class InAppResults : MonoBehaviour
                 PlayerPrefs.Save();
                 break;
         }
+        // InvokeEvents components re-check their purchase flags now that this one is granted.
+        EventManager.TriggerEvent("InappStatus");
     }
 }
