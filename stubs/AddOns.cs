@@ -118,14 +118,12 @@ namespace DG.Tweening
         public string id = "1";
         public float duration = 0.3f;
         public Vector3 endValue = Vector3.one;
-        public int restarts;
 
         public void DORestartById(string id)
         {
             foreach (DOTweenAnimation animation in FindObjectsOfType<DOTweenAnimation>())
             {
                 if (animation.id != id) continue;
-                animation.restarts++;
                 animation.transform.localScale = Vector3.zero;
                 animation.transform.DOScale(animation.endValue, animation.duration);
             }
@@ -204,7 +202,6 @@ namespace EZCameraShake
         void OnDestroy() { if (instances.TryGetValue(gameObject.name, out CameraShaker c) && c == this) instances.Remove(gameObject.name); }
 
         public static CameraShaker GetInstance(string name) => instances.TryGetValue(name, out CameraShaker c) && c ? c : null;
-        public bool IsShaking => shakes.Count > 0;
 
         public void ShakeOnce(float magnitude, float roughness, float fadeInTime, float fadeOutTime) =>
             shakes.Add(new Shake { magnitude = magnitude, roughness = roughness, fadeIn = fadeInTime, fadeOut = fadeOutTime });

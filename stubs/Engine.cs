@@ -48,7 +48,6 @@ namespace UnityEngine
         // ----- host-side entry -----
 
         public static void RegisterScene(string name, int buildIndex, Action build) => sceneBuilders[name] = (buildIndex, build);
-        public static IEnumerable<string> SceneNames => sceneBuilders.OrderBy(s => s.Value.index).Select(s => s.Key);
 
         /// <summary>Loads a registered scene at once, as the engine does with the first scene.</summary>
         public static Scene LoadScene(string name, bool additive = false)
@@ -343,7 +342,6 @@ namespace UnityEngine
             index = found ? entry.index : -1;
             return found;
         }
-        internal static string SceneName(int buildIndex) => sceneBuilders.FirstOrDefault(s => s.Value.index == buildIndex).Key;
 
         internal static AsyncOperation QueueLoad(string name, LoadSceneMode mode)
         {

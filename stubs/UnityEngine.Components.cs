@@ -12,8 +12,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
     public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
     public class Material : Object
@@ -36,7 +35,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public List<Vector3> positions = new List<Vector3>();
-        public int positionCount => positions.Count;
         public void SetPosition(int index, Vector3 position)
         {
             while (positions.Count <= index) positions.Add(Vector3.zero);
@@ -52,7 +50,6 @@ namespace UnityEngine
     {
         public Collision(Collider collider) { this.collider = collider; }
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
     }
     public class Light : Behaviour { public Texture cookie; }
     public class Projector : Behaviour { public Material material; }
@@ -100,9 +97,7 @@ namespace UnityEngine
     {
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters[name] = false;
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) => parameters["IKPositionWeight" + goal] = value;
@@ -165,7 +160,6 @@ namespace UnityEngine.Events
         public List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) call();

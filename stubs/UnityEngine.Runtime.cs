@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; internal set; }
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
         internal static void Reset() { scale = 1f; deltaTime = unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; }
@@ -47,7 +46,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Write(message?.ToString() ?? "Null", false);
-        public static void LogWarning(object message) => Engine.Write("Warning: " + message, false);
         public static void LogError(object message) => Engine.Write("Error: " + message, true);
         public static void LogException(Exception exception) => Engine.Write("Exception: " + exception, true);
     }
@@ -64,8 +62,7 @@ namespace UnityEngine
         }
         public static string identifier => "com.example.fishinggame";
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
+        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
         public static void Quit() { Engine.QuitRequested = true; Debug.Log("Application.Quit"); }
     }
 
@@ -103,7 +100,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
         public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        public static void DeleteAll() { store = new Store(); Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
         static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
     }
@@ -174,7 +170,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -199,8 +194,6 @@ namespace UnityEngine.SceneManagement
         public string name => data?.name;
         public int buildIndex => data?.buildIndex ?? -1;
         public bool isLoaded => data != null && data.isLoaded;
-        public bool IsValid() => data != null;
-        public GameObject[] GetRootGameObjects() { var d = data; return Engine.gameObjects.Where(g => g.transform.parent == null && g.sceneData == d).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.data == b.data;
         public static bool operator !=(Scene a, Scene b) => a.data != b.data;
         public override bool Equals(object obj) => obj is Scene s && s.data == data;
@@ -219,11 +212,7 @@ namespace UnityEngine.SceneManagement
             return true;
         }
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(sceneName, mode);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(Engine.SceneName(sceneBuildIndex), mode);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => Engine.QueueLoad(Engine.SceneName(sceneBuildIndex), mode);
         public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => Engine.QueueUnload(Engine.loadedScenes.FirstOrDefault(s => s.buildIndex == sceneBuildIndex));
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => Engine.QueueUnload(Engine.loadedScenes.FirstOrDefault(s => s.name == sceneName));
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => Engine.QueueUnload(scene.data);
     }
 }

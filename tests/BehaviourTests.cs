@@ -244,8 +244,8 @@ public class BehaviourTests : EngineTest
         for (int i = 0; i < 240; i++)
         {
             Engine.Step();
-            lowest = Mathf.Min(lowest, bob.transform.localPosition.y);
-            highest = Mathf.Max(highest, bob.transform.localPosition.y);
+            lowest = System.Math.Min(lowest, bob.transform.localPosition.y);
+            highest = System.Math.Max(highest, bob.transform.localPosition.y);
         }
         Assert.InRange(lowest, -0.5f, -0.49f);
         Assert.InRange(highest, 0.49f, 0.5f);
@@ -259,6 +259,6 @@ public class BehaviourTests : EngineTest
         Assert.Contains("=======Buy", Engine.Log);
         Engine.Build(() => Add<mMailMessenger>("Mail"));
         Find<mMailMessenger>().SendEmail();
-        Assert.StartsWith("mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%20-%20Ultimate", Application.OpenedUrls.Last());
+        Assert.StartsWith("OpenURL: mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%20-%20Ultimate", Engine.Log.Last());
     }
 }

@@ -35,7 +35,7 @@ public class LevelHelperTests : EngineTest
         GameConstants.RageMode = true;
         ScriptableObject.CreateInstance<LoseRage>().OnStateEnter(animator, default, 0);
         Assert.Equal(10f, GameConstants.RageVal);
-        Assert.False(animator.GetBool("RageCombo"));
+        Assert.Equal(false, animator.parameters["RageCombo"]);
     }
 
     [Fact]
@@ -183,7 +183,7 @@ public class LevelHelperTests : EngineTest
 
         animator.SetTrigger("Button1");
         ScriptableObject.CreateInstance<ResetAttack>().OnStateEnter(animator, default, 0);
-        Assert.False(animator.GetBool("Button1"));
+        Assert.Equal(false, animator.parameters["Button1"]);
     }
 
     [Fact]

@@ -30,7 +30,7 @@ public class MenuTests : EngineTest
         menu.QuickStart();
         Assert.True(Named("StartPanel").activeSelf);
         menu.OpenLink("https://example.com/help");
-        Assert.Contains("https://example.com/help", Application.OpenedUrls);
+        Assert.Contains("OpenURL: https://example.com/help", Engine.Log);
         menu.BuyInApp("com.fs.buygems10000");
         Assert.Equal(150u, DataManager.Instance.Load().gems);
     }
@@ -180,8 +180,9 @@ public class MenuTests : EngineTest
         Assert.Equal(1, saved.selectedGearIndex);
         Assert.True(gear.useButton.activeSelf);
 
-        Named("GearButton1").SetActive(false);
-        Named("GearScreen").transform.Find("GearButton1").gameObject.SetActive(true);
+        GameObject gearButton = Named("GearButton1");
+        gearButton.SetActive(false);
+        gearButton.SetActive(true);
         Assert.NotNull(Named("GearButton1/Owned"));
         Assert.Null(Named("GearButton1/GoldPriceGroup"));
 

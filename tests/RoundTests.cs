@@ -41,7 +41,7 @@ public class RoundTests : EngineTest
         Assert.Equal(rating, game.fishCaughtText.text);
         Assert.False(game.castButton.activeSelf);
         var rod = Find<RodScript>();
-        Assert.True(rod.GetComponent<Animator>().GetBool("throw"));
+        Assert.Equal(true, rod.GetComponent<Animator>().parameters["throw"]);
         Engine.RunSeconds(2.1f);
         Assert.True(rod.GetComponent<LineRenderer>().enabled);
         Assert.False(rod.fishingRodString.activeSelf);
@@ -82,7 +82,8 @@ public class RoundTests : EngineTest
         Assert.Equal(3, PlayerPrefs.GetInt("hp"));
         Assert.Equal(fish.pullingForce, PlayerPrefs.GetFloat("force"));
         Assert.Same(Named("Bait").transform, fish.transform.parent);
-        Assert.True(CameraShaker.GetInstance("ShakerB").IsShaking);
+        Engine.Step();
+        Assert.NotEqual(Vector3.zero, CameraShaker.GetInstance("ShakerB").transform.localPosition);
 
         Engine.RunSeconds(1.1f);
         Assert.Equal(500f, Find<StringFish>().tensionSlider.maxValue);
@@ -115,7 +116,8 @@ public class RoundTests : EngineTest
         Engine.Run(10);
         Assert.True(old.caught);
         Assert.Equal((2, 7, "Old Bass"), (PlayerPrefs.GetInt("mIndex"), PlayerPrefs.GetInt("hp"), PlayerPrefs.GetString("name")));
-        Assert.True(CameraShaker.GetInstance("ShakerB").IsShaking);
+        Engine.Step();
+        Assert.NotEqual(Vector3.zero, CameraShaker.GetInstance("ShakerB").transform.localPosition);
     }
 
     [Fact]
@@ -230,13 +232,13 @@ public class RoundTests : EngineTest
         var game = Find<GameManagerFishGame>();
         game.OnPointerDownReelButton();
         Find<Bait>().reelDown();
-        GameObject reelButton = Named("Canvas").transform.Find("ReelButton").gameObject;
+        GameObject reelButton = game.reelButton;
         reelButton.SetActive(true);
         Engine.Step();
         reelButton.GetComponent<ReelButton>().reelDown();
         Engine.Step();
         Assert.True(reelButton.GetComponentInChildren<TweenRotation>().enabled);
-        Assert.True(Find<Bait>().GetComponent<Animator>().GetBool("reel"));
+        Assert.Equal(true, Find<Bait>().GetComponent<Animator>().parameters["reel"]);
         Assert.True(Find<RodScript>().reelTrandform.enabled);
         Assert.True(game.reelAudioSource.isPlaying);
         game.OnPointerUpReelButton();
@@ -256,7 +258,7 @@ public class RoundTests : EngineTest
         foreach (int fishId in new[] { 1, 0 })
         {
             Caught(fishId);
-            Named("Canvas").transform.Find("CompletePanel").gameObject.SetActive(true);
+            Find<StringFish>().onDeathCalls.Invoke();
             Named("CompletePanel").SetActive(false);
         }
         Assert.Equal(2, PlayerPrefs.GetInt("TotalFishCaught"));
@@ -265,7 +267,7 @@ public class RoundTests : EngineTest
         Assert.False(data.islands[0].islandMission[1].isIslandMissionUnlocked);
 
         Caught(2);
-        Named("Canvas").transform.Find("CompletePanel").gameObject.SetActive(true);
+        Find<StringFish>().onDeathCalls.Invoke();
         Assert.Equal("Bass", TextOf("CompletePanel/FishName"));
         Assert.Equal("1 ft.", TextOf("CompletePanel/Length"));
         Assert.Equal(("120", "400"), (TextOf("CompletePanel/Price"), TextOf("CompletePanel/MaxPrice")));
