@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The start: does the engine's part. It loads the content and the first scene, runs the frames and
-/// takes one typed command a line (call, key, enter, exit, wait, show, quit).
+/// takes one typed command a line (tap, call, key, enter, exit, wait, show, quit).
 /// Usage: dotnet run --project host [-- --save DIR]
 /// </summary>
 public static class Program
@@ -34,6 +34,7 @@ public static class Program
             if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
             try { Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+            catch (ArgumentException e) { Console.WriteLine("! " + e.Message); }
             catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e)); }
         }
         Engine.Reset();
@@ -43,22 +44,36 @@ public static class Program
     {
         switch (words[0])
         {
+            case "tap": Tap(words[1]); Engine.Step(); break;
             case "call": Call(words[1], words.Skip(2).ToArray()); Engine.Step(); break;
             case "key": Engine.TapKey(Enum.Parse<KeyCode>(words[1], true)); Engine.Step(); break;
             case "enter": Contact(words[1], words[2], true); Engine.Step(); break;
             case "exit": Contact(words[1], words[2], false); Engine.Step(); break;
             case "wait": Engine.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
             case "show": Show(); break;
-            default: Console.WriteLine("! commands: call Type.Method [args], key NAME, enter A B, exit A B, wait SECONDS, show, quit"); break;
+            default: Console.WriteLine("! commands: tap NAME, call Type.Method [args], key NAME, enter A B, exit A B, wait SECONDS, show, quit"); break;
         }
     }
 
-    /// <summary>Calls a public method on the active component of that type, as a wired button would.</summary>
+    /// <summary>Presses the button on that active object, as a player's tap does.</summary>
+    static void Tap(string name)
+    {
+        GameObject go = GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+        Button button = go.GetComponent<Button>() ?? throw new ArgumentException(name + " is not a button");
+        if (!button.interactable) throw new ArgumentException(name + " is not interactable");
+        button.onClick.Invoke();
+    }
+
+    /// <summary>What the billing sold is handed out only through the billing's answer.</summary>
+    static readonly Type[] billingOnly = { typeof(IAPManager), typeof(InAppResults) };
+
+    /// <summary>Calls a public method on the active component of that game type, as a wired button would.</summary>
     static void Call(string target, string[] args)
     {
         string[] parts = target.Split('.');
-        Type type = typeof(DataManager).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes())
-            .FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t)) ?? throw new ArgumentException("no component type " + parts[0]);
+        Type type = typeof(DataManager).Assembly.GetTypes()
+            .FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t)) ?? throw new ArgumentException("no game component type " + parts[0]);
+        if (billingOnly.Contains(type)) throw new ArgumentException(parts[0] + " hands out only what the billing sold");
         Object component = Object.FindObjectOfType(type) ?? throw new ArgumentException("no active " + parts[0]);
         MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length) ?? throw new ArgumentException("no method " + target);

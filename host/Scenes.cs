@@ -358,7 +358,11 @@ public static class Scenes
         game.fishLineCastSlider = NewSlider("CastBar", canvas, 0, 1);
         game.fishCaughtText = Add<Text>("CastRatingText", canvas, false);
         game.tipDialog = Go("TipDialog", canvas);
-        game.anglerButton = Go("AnglerButton", canvas, false);
+        Button anglerButton = NewButton("AnglerButton", canvas, game.OnAnglerButtonClick, false);
+        var refill = anglerButton.gameObject.AddComponent<AnglerButtonController>();
+        refill.refillImage = NewSlider("Refill", anglerButton.transform, 0, 5);
+        anglerButton.onClick.AddListener(refill.OnAnglerButtonClick);
+        game.anglerButton = anglerButton.gameObject;
         game.soundFxAudioSource = Add<AudioSource>("SoundFx", game.transform);
         game.reelAudioSource = Add<AudioSource>("ReelSound", game.transform);
         game.audioClips = new AudioClip[0];
@@ -482,6 +486,10 @@ public static class Scenes
 
         manager.onCaughtEvents.AddListener(fish.activate);
         manager.onCaughtEvents.AddListener(jump.FakeJump);
+        manager.onCaughtEvents.AddListener(() => game.anglerButton.SetActive(true));
+        fish.onDeathCalls.AddListener(() => game.anglerButton.SetActive(false));
+        fish.onSnapCalls.AddListener(() => game.anglerButton.SetActive(false));
+        escape.onEscapeCalls.AddListener(() => game.anglerButton.SetActive(false));
         fish.onJumpCalls.AddListener(jump.Jump);
         fish.onDeathCalls.AddListener(() => done.gameObject.SetActive(true));
         fish.onSnapCalls.AddListener(rod.snap);
