@@ -38,7 +38,7 @@ public class AnglerButtonController : MonoBehaviour
         refillImage.value = 5;
         refillImage.gameObject.SetActive(true);
         wait = new WaitForSeconds(Time.deltaTime);
-        while (refillImage.value >= 0)
+        while (refillImage.value > 0)
         {
             yield return wait;
             refillImage.value -= Time.deltaTime;

@@ -147,7 +147,6 @@ public class MenuTests : EngineTest
             button = Scenes.Add<Button>("PowerButton");
             button.gameObject.AddComponent<Image>();
             refill = Scenes.Add<Slider>("Refill", button.transform);
-            refill.minValue = -1;
             refill.maxValue = 5;
             button.gameObject.AddComponent<AnglerButtonController>().refillImage = refill;
         });
