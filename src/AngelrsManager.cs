@@ -82,6 +82,7 @@ public class AngelrsManager : DataLoadSaveManager
 		{
 			unlockButton.SetActive(true);
 			upgradeButton.SetActive(false);
+			useButton.SetActive(false);
 		}
 		anglersNameText.text = DataLoadSaveManager.data.anglerData[index].anglerName;
 		anglerIndex = index;
@@ -107,6 +108,7 @@ public class AngelrsManager : DataLoadSaveManager
 			DataLoadSaveManager.SaveLoad();
 			SetAnglerData(i);
 		}
+		AngelrsManager.ShowAnglersInfo();
 	}
 
 	public void UpgradeAngler()

@@ -53,6 +53,7 @@ public class AnglersButtonScript : DataLoadSaveManager
 		if (DataLoadSaveManager.data.anglerData[anglerIndex].isAnglerUnlocked)
 		{
 			anglerUnlockPriceText.text = "Owned";
+			anglerinUseText.text = "";
 			unlockAtLevel.text = "Unlocked";
 		}
 		else if (DataLoadSaveManager.data.selectedAnglerIndex == anglerIndex)

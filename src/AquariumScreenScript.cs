@@ -240,6 +240,7 @@ public class AquariumManager : DataLoadSaveManager
         // Hidden first, so the button saves this fish while its indexes still point at it.
         aquriumButtonFishList[listIndex].SetActive(false);
         Destroy(aquriumButtonFishList[listIndex]);
+        Destroy(aquriumFishList[listIndex]);
         aquriumFishList.RemoveAt(listIndex);
         aquriumButtonFishList.RemoveAt(listIndex);
         data.fishTankData[SelectedTankIndex].fishInTank.RemoveAt(SelectedFishIndex);
@@ -254,6 +255,8 @@ public class AquariumManager : DataLoadSaveManager
         }
         aquriumUiElements.fishPropetiesPanel.SetActive(false);
         ShowCurrency();
+        PopulateAquariumData();
+        ShowAquriumInfoEvent.Invoke();
     }
     public void AddNewFish()
     {
@@ -316,7 +319,7 @@ public class AquariumManager : DataLoadSaveManager
                 aquariumState = AquariumState.AquriumScreen;
                 break;
             case AquariumState.AquariumListScreen:
-                SetActiveTrueFalseAquriumPanel(false, true, false); 
+                SetActiveTrueFalseAquriumPanel(true, false, false); 
                 aquariumState = AquariumState.AquriumScreen;
                 break;
             default:

@@ -106,6 +106,9 @@ public class AquriumFishButtonScript : DataLoadSaveManager
         if (timeDelta.TotalSeconds >= data.fishTankData[tankIndex].tankData.fishGrowthTime)
         {
             data.fishTankData[tankIndex].fishInTank[fishIndex].isFishFullyGrown = true;
+            // Fully grown while away, so it is shown, saved and sold at its maximum.
+            data.fishTankData[tankIndex].fishInTank[fishIndex].fishLength = data.fishTankData[tankIndex].fishInTank[fishIndex].fishTankScriptables.maxFishLength;
+            data.fishTankData[tankIndex].fishInTank[fishIndex].fishSellingGoldCoins = data.fishTankData[tankIndex].fishInTank[fishIndex].fishTankScriptables.fishMaximumSellCost;
             SaveLoad();
         }
         fishImage.sprite = data.fishTankData[tankIndex].fishInTank[fishIndex].fishTankScriptables.fishSpriteAqurium;
@@ -148,6 +151,11 @@ public class AquriumFishButtonScript : DataLoadSaveManager
             data.fishTankData[tankIndex].fishInTank[fishIndex].fishLength = fishLength;
             data.fishTankData[tankIndex].fishInTank[fishIndex].fishSellingGoldCoins = FishSellGoldCoins;
             data.fishTankData[tankIndex].fishInTank[fishIndex].remaingTimeToFullGrowth = FishCurrentGrowthTime;
+        }
+        else
+        {
+            // A grown fish keeps the price in the shared data, which growing at once also sets.
+            FishSellGoldCoins = data.fishTankData[tankIndex].fishInTank[fishIndex].fishSellingGoldCoins;
         }
     }
     void SaveData()

@@ -54,6 +54,7 @@ public class FishGearSetManager : DataLoadSaveManager
         {
             data.selectedGearIndex = gearindex;
             SaveLoad();
+            TriggerEvent("SetDataOnNextScreen");
             purchaseButtonCurrency.SetActive(false);
             purchaseButtonInApp.SetActive(false);
             useButton.SetActive(true);
@@ -85,6 +86,7 @@ public class FishGearSetManager : DataLoadSaveManager
     {
         data.selectedGearIndex = fishGearBoxIndex;
         SaveLoad();
+        TriggerEvent("SetDataOnNextScreen");
     }
 
     public void UnlockFishGear()

@@ -24,11 +24,7 @@ public class GamePlayFTUE : MonoBehaviour
     {
         // A missing key reads as 0, so the tutorial runs until GamePlayFtueCompleted is set to a
         // nonzero value.
-        if (PlayerPrefs.GetInt("GamePlayFtueCompleted")==0)
-        {
-            
-            isGamePlayFTUE = true;
-        }
+        isGamePlayFTUE = PlayerPrefs.GetInt("GamePlayFtueCompleted") == 0;
         // Cached so each tutorial step waits the same 0.8 seconds without allocating.
         wait = new WaitForSeconds(0.8f);
     }

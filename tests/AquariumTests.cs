@@ -49,6 +49,8 @@ public class AquariumTests : EngineTest
 
         Assert.Equal(1000u + 120 + 50, data.gold);
         Assert.Equal(new[] { "Perch" }, data.fishTankData[0].fishInTank.Select(f => f.fishTankScriptables.fishName));
+        Assert.Equal(("1 / 5", "1 / 5", "0 / 8"), (TextOf("Canvas/FishCountText"), TextOf("TankButton0/FishCount"), TextOf("TankButton1/FishCount")));
+        Assert.Equal(5 + 1, Object.FindObjectsOfType<Flock>().Length);
         Assert.Empty(data.fishTankData[1].fishInTank);
         AquriumFishButtonScript remaining = Assert.Single(Buttons());
         Assert.Equal("Perch", remaining.fishNameText.text);
@@ -127,6 +129,11 @@ public class AquariumTests : EngineTest
         Assert.Equal("1.60 ft.", TextOf("FishPropertiesPanel/Size"));
         Assert.Equal("240", TextOf("FishPropertiesPanel/Price"));
         Assert.True(data.fishTankData[0].fishInTank[0].isFishFullyGrown);
+        Engine.RunSeconds(5.5f);
+        Assert.Equal("240", TextOf("FishButton(Clone)/Price"));
+        Assert.Equal(240f, DataManager.Instance.Load().fishTankData[0].fishInTank[0].fishSellingGoldCoins);
+        manager.SellSelectedFishYesButton();
+        Assert.Equal(1000u + 240, data.gold);
     }
 
     [Fact]
@@ -144,6 +151,7 @@ public class AquariumTests : EngineTest
         manager.GoToAquariumGameState((int)AquariumState.AquariumListScreen);
         manager.GoBack();
         Assert.Equal(AquariumState.AquriumScreen, manager.aquariumState);
+        Assert.True(manager.aquriumScreenMain.activeSelf && !manager.aquriumScreenList.activeSelf);
         manager.GoToAquariumGameState((int)AquariumState.Null);
         Assert.Equal(AquariumState.AquriumScreen, manager.aquariumState);
         manager.GoBack();
@@ -175,11 +183,13 @@ public class AquariumTests : EngineTest
             Assert.Equal(2.5f, fish[2].fishLength);
             Assert.Equal(400f, fish[2].fishSellingGoldCoins);
             Assert.True(fish[3].isFishFullyGrown);
+            Assert.Equal((4f, 600f), (fish[3].fishLength, fish[3].fishSellingGoldCoins));
             Assert.False(fish[0].isFishFullyGrown || fish[1].isFishFullyGrown);
 
             Engine.RunSeconds(5f);
             PlayerData saved = DataManager.Instance.Load();
             Assert.True(saved.fishTankData[0].fishInTank[2].isFishFullyGrown);
+            Assert.Equal(600f, saved.fishTankData[0].fishInTank[3].fishSellingGoldCoins);
             Assert.InRange(saved.fishTankData[0].fishInTank[0].remaingTimeToFullGrowth, 154f, 156f);
 
             Find<AquariumManager>().LoadScene("MainMenu");

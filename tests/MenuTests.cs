@@ -98,6 +98,7 @@ public class MenuTests : EngineTest
         Assert.Equal("200", TextOf("Canvas/GoldText"));
         Assert.Equal("80", TextOf("Canvas/GemsText"));
         Assert.Equal("Owned", TextOf("AnglerCard1/Price"));
+        Assert.Equal("", TextOf("AnglerCard1/InUse"));
         Assert.Equal(1, data.selectedAnglerIndex);
         Assert.Equal("400", TextOf("AnglerDialog/UpgradePriceText"));
 
@@ -109,8 +110,11 @@ public class MenuTests : EngineTest
         Assert.False(anglers.upgradeButton.activeSelf);
         Assert.Equal("Master", TextOf("AnglerCard1/Licence"));
         Assert.Equal("Fishing Mastery ------ 60", TextOf("AnglerDialog/MasteryText"));
+        anglers.SetAnglerData(2);
+        Assert.False(anglers.useButton.activeSelf);
 
         anglers.UnlockAnglers();
+        Assert.Equal("Owned", TextOf("AnglerCard2/Price"));
         Assert.All(DataManager.Instance.Load().anglerData, a => Assert.True(a.isAnglerUnlocked));
         Assert.Equal(2, data.selectedAnglerIndex);
     }
@@ -232,5 +236,8 @@ public class MenuTests : EngineTest
         Find<AngelrsManager>().SetAnglerData(2);
         Assert.Equal("Kai", TextOf("MissionStartScreen/AnglerName"));
         Assert.Equal("Focus", TextOf("MissionStartScreen/AnglerPower"));
+        data.rodsGearSetData[1].isRodGearSetisUnlocked = true;
+        Find<FishGearSetManager>().SetGearData(1);
+        Assert.Equal("Carbon Rod", TextOf("MissionStartScreen/GearName"));
     }
 }

@@ -353,7 +353,6 @@ public class RoundTests : EngineTest
     [InlineData(1, false)]
     public void TheTutorialRoundRunsUntilItIsDoneAndMarksItDoneWhenTheFishDies(int done, bool shown)
     {
-        GamePlayFTUE.isGamePlayFTUE = false;
         StartAt("GamePlayFTUE", p => PlayerPrefs.SetInt("GamePlayFtueCompleted", done));
         Engine.RunSeconds(0.9f);
         Assert.Equal(shown, Named("TutorialPanel") != null);
@@ -362,6 +361,10 @@ public class RoundTests : EngineTest
         StringFish fish = HookedFish();
         for (int i = 0; i < 4; i++) fish.damage(6000f);
         Assert.Equal(1, PlayerPrefs.GetInt("GamePlayFtueCompleted"));
+        Find<fishingManager>().ReloadLevelForGems();
+        Engine.RunSeconds(3.6f);
+        Assert.Equal("GamePlayFTUE", SceneManager.GetActiveScene().name);
+        Assert.Null(Named("TutorialPanel"));
     }
 
     [Fact]
