@@ -23,12 +23,12 @@ public class RewardedFishUnlocked : MonoBehaviour
 
     void OnEnable()
     {
-       
+        AdsPlugin.Instance.onCompleteRewardedVideo += UnlockFish;
     }
 
     void OnDisable()
     {
-       
+        AdsPlugin.Instance.onCompleteRewardedVideo -= UnlockFish;
     }
 
     
@@ -45,7 +45,14 @@ public class RewardedFishUnlocked : MonoBehaviour
 
     public void GetOfferFish()
     {
-
+        if (AdsPlugin.Instance.rewardedAvailable())
+        {
+            AdsPlugin.Instance.showRewardedVideo();
+        }
+        else
+        {
+            videoNotAvalible.SetActive(true);
+        }
     }
 
 

@@ -1,6 +1,7 @@
 using UnityEngine.SceneManagement;
 using UnityEngine;
 using System;
+using GameAnalyticsSDK;
 public class mAnalyticsManager : MonoBehaviour
 {
     public static mAnalyticsManager instance;
@@ -29,28 +30,34 @@ public class mAnalyticsManager : MonoBehaviour
       
         if (isFTUE)
         {
+            GameAnalytics.NewDesignEvent("FTUE:" + eventName + ":Start");
         }
     }
 
 
     public void GameplayStarted()
     {
+        GameAnalytics.NewDesignEvent("Gameplay:Started");
     }
     public void GameplayStopped()
     {
+        GameAnalytics.NewDesignEvent("Gameplay:Stopped");
     }
     public void GameDesignEventEnd(string eventName)
     {
        
         if (isFTUE)
         {
+            GameAnalytics.NewDesignEvent("FTUE:" + eventName + ":End");
         }
     }
     public void GameDesignScreensOpenEvent(string eventName)
     {
+        GameAnalytics.NewDesignEvent("UI_Navigation:" + eventName + ":Opened");
     }
     public void GameDesignScreenCloseEvent(string eventName)
     {
+        GameAnalytics.NewDesignEvent("UI_Navigation:" + eventName + ":Closed");
     }
 
     public void GameDesignButtonClick(string eventName)

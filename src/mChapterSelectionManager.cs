@@ -59,8 +59,9 @@ public class mChapterSelectionManager : MonoBehaviour
     }
     public void OnChapterSelected(int chapNo)
     {
-        // Flips on every call, so CheckIfAlreadyOpened sees the new value.
-        isAgainPress = !isAgainPress;
+        // Flips on a repeat press of the current chapter; another chapter counts as a first press.
+        // Set before CheckIfAlreadyOpened, which reads it.
+        isAgainPress = chapNo != currentlySelectedChap || !isAgainPress;
         chapters[chapNo].GetComponent<TweenScale>().enabled = true;
         chapters[chapNo].GetComponent<TweenScale>().PlayForward();
         chapters[chapNo].GetComponent<TweenPosition>().enabled = true;

@@ -116,6 +116,7 @@ public class mItemSelector : MonoBehaviour {
 
     public void BuyFromIAPBundle(string id)
     {
+        IAPPlugin.instance.BuyProductID(id);
     }
 
     public void BuyRodFromCoinsAtID(int id)

@@ -40,17 +40,24 @@ public class mRodSelectionManager : DataLoadSaveManager
 
     private void OnEnable()
     {
-        
+        AdsPlugin.Instance.onCompleteRewardedVideo += CompleteReward;
     }
 
     private void OnDisable()
     {
-       
+        AdsPlugin.Instance.onCompleteRewardedVideo -= CompleteReward;
     }
 
     public void ShowRewardedVideo()
     {
-      
+        if (AdsPlugin.Instance.rewardedAvailable())
+        {
+            AdsPlugin.Instance.showRewardedVideo();
+        }
+        else
+        {
+            VideoNotAvalibleScreen.SetActive(true);
+        }
     }
 
     public void CheckMyUpdate()

@@ -99,6 +99,7 @@ namespace UnityEngine
             foreach (var d in destroys.ToList())
                 if (d.at <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
+            Screen.EndFrame();
         }
 
         public static void Run(int frames, float dt = 1f / 60f) { for (int i = 0; i < frames; i++) Step(dt); }
@@ -118,7 +119,7 @@ namespace UnityEngine
             activeScene = buildingScene = null;
             nextId = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); Random.InitState(Environment.TickCount);
-            Screen.width = 1280; Screen.height = 720;
+            Screen.width = 1280; Screen.height = 720; Screen.pending = null;
             QuitRequested = false;
             Resetting?.Invoke();
         }

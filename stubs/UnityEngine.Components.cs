@@ -116,7 +116,10 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
+        internal static (int width, int height)? pending;
+        /// <summary>As the engine's, the new size takes effect when the frame ends.</summary>
+        public static void SetResolution(int width, int height, bool fullscreen) => pending = (width, height);
+        internal static void EndFrame() { if (pending is (int w, int h)) (width, height, pending) = (w, h, null); }
     }
     public static class SystemInfo
     {

@@ -159,6 +159,7 @@ public class BehaviourTests : EngineTest
         maps.NEXT();
         Assert.Equal(new[] { true, false, false }, maps.maps.Select(m => m.activeSelf));
 
+        chapters.OnChapterSelected(0);
         chapters.OnChapterSelected(1);
         Engine.RunSeconds(1.1f);
         Assert.True(chapters.perChapterContent[1].activeSelf && !chapters.perChapterContent[0].activeSelf);
@@ -186,6 +187,12 @@ public class BehaviourTests : EngineTest
         });
         Engine.Step();
         Assert.Equal((0.844f, 0.078f), (camera.rect.width, camera.rect.x), new FloatPairComparer());
+        (Screen.width, Screen.height) = (1024, 768);
+        Camera fourByThree = null;
+        Engine.Build(() => (fourByThree = Add<Camera>("Camera43")).gameObject.AddComponent<CameraResolution>());
+        Engine.Step();
+        Assert.Equal((0.889f, 0.056f), (fourByThree.rect.height, fourByThree.rect.y), new FloatPairComparer());
+        Assert.Equal(1280, Screen.width);
         orbit.SetTarget(true, orbit.target, 1f);
         Engine.Step();
         Assert.Equal(new Vector3(0, 1, 0) + Quaternion.Euler(30, 0, 0) * new Vector3(0, 0, -12), camera.transform.position);
@@ -257,6 +264,10 @@ public class BehaviourTests : EngineTest
         Engine.Step();
         Find<mAnalyticsManager>().GameDesignButtonClick("Shop,Buy");
         Assert.Contains("=======Buy", Engine.Log);
+        Find<mAnalyticsManager>().GameplayStarted();
+        Find<mAnalyticsManager>().GameDesignScreensOpenEvent("Shop");
+        Find<mAnalyticsManager>().GameDesignEventStart("Cast");
+        Assert.Equal(new[] { "GameAnalytics design event: Gameplay:Started", "GameAnalytics design event: UI_Navigation:Shop:Opened" }, Engine.Log.TakeLast(2));
         Engine.Build(() => Add<mMailMessenger>("Mail"));
         Find<mMailMessenger>().SendEmail();
         Assert.StartsWith("OpenURL: mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%20-%20Ultimate", Engine.Log.Last());

@@ -129,6 +129,8 @@ public class ShopTests : EngineTest
         RewardedFishUnlocked reward = null;
         Engine.Build(() =>
         {
+            Scenes.Add<AdsPlugin>("Ads");
+            Scenes.Add<IAPPlugin>("Billing");
             exit = Scenes.Add<mExitReward>("ExitReward");
             exit.fishes = Enumerable.Range(0, 16).Select(i => Scenes.Go("Fish" + i, exit.transform, false)).ToArray();
             reward = Scenes.Add<RewardedFishUnlocked>("RewardedFish");
@@ -139,16 +141,23 @@ public class ShopTests : EngineTest
         Engine.Step();
         reward.SetRodsWatch(1);
         reward.SetRodsIDToUnlock(6);
-        reward.UnlockFish();
+        reward.GetOfferFish();
         Engine.Step();
         Assert.Contains("Rod 6", Listed(list));
 
         reward.SetRodsWatch(0);
         PlayerPrefs.SetInt("1", 1);
-        reward.UnlockFish();
+        reward.GetOfferFish();
         Assert.Equal(1, PlayerPrefs.GetInt("2"));
         Assert.True(exit.fishes[2].activeSelf && reward.exitRewardOffer.activeSelf && !reward.exitScreen.activeSelf);
         Assert.Equal(0, RewardedFishUnlocked.rewardedValue);
+        AdsPlugin.Instance.videoAvailable = false;
+        reward.GetOfferFish();
+        Assert.True(reward.videoNotAvalible.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("3"));
+
+        shop.BuyFromIAPBundle("com.fs.rodbundle");
+        Assert.Contains("Billing: purchase of com.fs.rodbundle not paid", Engine.Log);
     }
 
     [Fact]
@@ -184,6 +193,8 @@ public class ShopTests : EngineTest
             selection.rodsMaterials = Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Rod" + i))).ToArray();
             selection.offerScreen = Scenes.Go("OfferScreen", null, false);
             selection.VideoNotAvalibleScreen = Scenes.Go("NoVideoScreen", null, false);
+            selection.failOffer = Scenes.Go("FailOffer");
+            selection.powerup = Find<Powerup>();
             selection.buttonOffer = Scenes.Go("OfferButton2");
             var slide = selection.buttonOffer.AddComponent<TweenPosition>();
             slide.to = new Vector3(100, 0, 0);
@@ -202,6 +213,22 @@ public class ShopTests : EngineTest
         selection.ResumeGame();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(selection.offerScreen.activeSelf);
+
+        selection.OfferButtonPress();
+        selection.ShowRewardedVideo();
+        Assert.False(selection.offerScreen.activeSelf);
+        Assert.Equal((1f, 0f), (selection.powerup.cooldown, selection.powerup.counter));
+        Engine.RunSeconds(1.1f);
+        Assert.Equal(1f, Time.timeScale);
+
+        selection.SetFailOffer();
+        AdsPlugin.Instance.videoAvailable = false;
+        selection.ShowRewardedVideo();
+        Assert.True(selection.VideoNotAvalibleScreen.activeSelf);
+        AdsPlugin.Instance.videoAvailable = true;
+        selection.ShowRewardedVideo();
+        Assert.Equal(20000, PlayerPrefs.GetInt("money"));
+        Assert.False(selection.failOffer.activeSelf);
     }
 
     [Theory]
