@@ -30,9 +30,8 @@ public class QTEManager : MonoBehaviour {
         }
         if (speedUp)
         {
-            // speedUp is never cleared, so after resumeTime the time scale is forced to 1 every
-            // frame.
             Time.timeScale = 1;
+            speedUp = false;
         }
     }
 

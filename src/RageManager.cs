@@ -1,4 +1,5 @@
 using UnityEngine;
+using DRAVOLIN.Managers;
 
 public class RageManager : MonoBehaviour
 {
@@ -23,6 +24,7 @@ public class RageManager : MonoBehaviour
         // Speeds all scaled time by half again; Hide restores 1, so anything else setting
         // timeScale is overwritten.
         Time.timeScale = 1.5f;
+        GameConstants.RageMode = true;
 
         Cam.SetActive(true);
         Particles.SetActive(true);
@@ -31,6 +33,7 @@ public class RageManager : MonoBehaviour
     public void Hide()
     {
         Time.timeScale = 1f;
+        GameConstants.RageMode = false;
         Cam.SetActive(false);
         Particles.SetActive(false);
     }

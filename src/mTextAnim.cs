@@ -112,9 +112,12 @@ public class mTextAnim : MonoBehaviour
             StopCoroutine(storyRoutine);
             storyRoutine = null;
         }
-
-
-       
+        msgTextElement.text = "";
+        if (CutSceneBg != null)
+        {
+            CutSceneBg.SetActive(false);
+        }
+        msgOuterGO.SetActive(false);
         TextAnimationComplete.Invoke();
         if (pauseTime)
         {

@@ -21,9 +21,10 @@ public class LevelHelperTests : EngineTest
         Assert.False(rage.Cam.activeSelf);
         rage.Show();
         Assert.Equal(1.5f, Time.timeScale);
-        Assert.True(rage.Cam.activeSelf && rage.Particles.activeSelf);
+        Assert.True(rage.Cam.activeSelf && rage.Particles.activeSelf && GameConstants.RageMode);
         rage.Hide();
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(GameConstants.RageMode);
 
         var animator = Add<Animator>("Fighter");
         GameConstants.RageMode = false;
@@ -87,9 +88,12 @@ public class LevelHelperTests : EngineTest
         Assert.False(story.msgOuterGO.activeSelf);
 
         story.StartStoryTelling();
+        Engine.RunSeconds(0.15f);
         story.SkipButtonPress();
         Engine.RunSeconds(1f);
         Assert.Equal(2, done);
+        Assert.False(story.msgOuterGO.activeSelf);
+        Assert.Equal("", story.msgTextElement.text);
         Assert.Equal(1f, Time.timeScale);
     }
 

@@ -83,12 +83,16 @@ public class LevelTemplateTests : EngineTest
         Assert.True(game.LevelFailDLG.activeSelf);
         Assert.True(music.mute);
         Assert.False(game.ButtonClickAudioSource.mute);
+        Assert.False(game.PlayerControls.activeSelf);
         Assert.Contains("Ads: interstitial shown", Engine.Log);
 
-        game.SendMessage("CompleteReward");
+        game.ShowRewaredVideo();
         Assert.Equal(1, revives);
         Assert.True(game.revived);
-        Assert.False(game.LevelFailDLG.activeSelf);
+        Assert.False(game.LevelFailDLG.activeSelf || GameConstants.isGameOver || music.mute);
+        game.LevelFailed();
+        Engine.RunSeconds(1.1f);
+        Assert.Equal(2, fails);
     }
 
     [Theory]
@@ -99,7 +103,7 @@ public class LevelTemplateTests : EngineTest
     {
         GameConstants.LEVELNO = level;
         PlayerPrefs.SetInt(GameConstants.LevelNoPref, highest);
-        PlayerPrefs.SetInt("rt", 2);
+        PlayerPrefs.SetInt("lvl", 1);
         Boot(MakeGameManager);
         game.LevelCompleted();
         game.LevelCompleted();
@@ -146,14 +150,18 @@ public class LevelTemplateTests : EngineTest
         GameConstants.LEVELNO = 3;
         Boot(MakeGameManager);
         game.Next();
-        Engine.Step();
+        Engine.RunSeconds(2.5f);
         Assert.Equal(4, GameConstants.LEVELNO);
         Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
         GameManager first = Find<GameManager>();
         first.Restart();
-        Engine.Step();
+        Engine.RunSeconds(2.5f);
         Assert.True(first == null && Find<GameManager>() != null);
         Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
+        Find<GameManager>().Home();
+        Engine.RunSeconds(2.5f);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Empty(Engine.Errors);
     }
 
     static Level MakeLevel(LevelMissionType type, int kills, int arrests)
@@ -236,6 +244,10 @@ public class LevelTemplateTests : EngineTest
         GameConstants.isGameOver = true;
         Engine.RunSeconds(10f);
         Assert.Equal("1 : 5", TextOf("Timer/Value"));
+        Engine.Build(MakeGameManager);
+        Engine.RunSeconds(67f);
+        Assert.Equal(1, fails);
+        Assert.Equal(FailReason.Timeout, GetField<FailReason>(game, "DefaultFailReason"));
     }
 
     [Fact]
@@ -288,7 +300,7 @@ public class LevelTemplateTests : EngineTest
             selection.objectiveText = Add<Text>("ObjectiveText");
         });
         Assert.Equal(new[] { false, false, false, true, true }, selection.lvl_locks.Select(l => l.activeSelf));
-        selection.CompleteReward();
+        selection.ShowRewaredVideo();
         Assert.Equal(3, PlayerPrefs.GetInt(GameConstants.LevelNoPref));
         Assert.False(selection.lvl_locks[3].activeSelf);
         selection.PressLevel(5);
@@ -298,6 +310,14 @@ public class LevelTemplateTests : EngineTest
         Engine.TapKey(KeyCode.Escape);
         Engine.Step();
         Assert.True(selection.exitPanel.activeSelf);
+        PlayerPrefs.SetInt("TUTDone", 1);
+        selection.MainMenuPlayPress(selection.levelSelection);
+        Assert.True(selection.levelSelection.activeSelf);
+        selection.PlayString("gameplay");
+        selection.StartGameplay();
+        Engine.RunSeconds(2.5f);
+        Assert.Equal("gameplay", SceneManager.GetActiveScene().name);
+        Assert.NotNull(Find<EventManager>());
     }
 
     [Fact]
@@ -419,6 +439,10 @@ public class LevelTemplateTests : EngineTest
         if (resumed) qte.resumeTime();
         Engine.RunSeconds(5f);
         Assert.Equal(resumed ? 0 : 1, fails);
-        if (resumed) Assert.Equal(1f, Time.timeScale);
+        if (!resumed) return;
+        Assert.Equal(1f, Time.timeScale);
+        game.Pause();
+        Engine.Step();
+        Assert.Equal(0f, Time.timeScale);
     }
 }

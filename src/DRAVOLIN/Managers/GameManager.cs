@@ -64,6 +64,30 @@ namespace DRAVOLIN.Managers
 
         public void HideControlls()
         {
+            if (PlayerControls != null)
+            {
+
+                PlayerControls.SetActive(false);
+
+            }
+        }
+
+        private new void OnEnable()
+        {
+            base.OnEnable();
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.onCompleteRewardedVideo += CompleteReward;
+            }
+        }
+
+        private new void OnDisable()
+        {
+            base.OnDisable();
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.onCompleteRewardedVideo -= CompleteReward;
+            }
         }
 
         public void ShowControlls()
@@ -260,7 +284,11 @@ namespace DRAVOLIN.Managers
         {
             Time.timeScale = 1;
             revived = true;
+            // The executed flag lets only the first failure through. CompleteReward clears it, and
+            // isGameOver, so a later failure or completion can be handled again.
             executed = false;
+            GameConstants.isGameOver = false;
+            UnMuteAllAudio();
             RevivePanel.SetActive(false);
             LevelFailDLG.SetActive(false);
             // Sources on objects named ButtonPress stay unmuted, so button clicks are still heard
@@ -274,6 +302,10 @@ namespace DRAVOLIN.Managers
         public void ShowRewaredVideo()
         {
             Analytics.Transaction("Interstatial", 0.0m, "USD");
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.showRewardedVideo();
+            }
         }
 
 
@@ -311,8 +343,6 @@ namespace DRAVOLIN.Managers
         IEnumerator LevelCompleteCo(float wait)
         {
             HideControlls();
-            // The executed flag lets only the first failure through. CompleteReward clears it so a
-            // later failure can be handled again.
             ClearCanvas();
 
             yield return new WaitForSeconds(wait);
@@ -329,7 +359,7 @@ namespace DRAVOLIN.Managers
 
 
             var ratingVal = PlayerPrefs.GetInt("rateus", 0);
-            int rt = PlayerPrefs.GetInt("rt", 0);
+            int rt = PlayerPrefs.GetInt("lvl", 0);
             if (rt > 0)
             {
                 if (rt % 2 == 0)
@@ -402,7 +432,7 @@ namespace DRAVOLIN.Managers
                 PlayerPrefs.SetInt(GameConstants.DemoPref, 1);
                 GameConstants.DemoMissionPlaying = false;
             }
-            SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name);
+            sceneManagerScript.FadeAndLoadScene(SceneManager.GetActiveScene().name);
 
         }
 
@@ -500,8 +530,8 @@ namespace DRAVOLIN.Managers
             GameConstants.LEVELNO++;
             if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
             Time.timeScale = 1;
-            if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) SceneManager.LoadScene("gameplay");
-            else SceneManager.LoadScene("MainMenu");
+            if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) sceneManagerScript.FadeAndLoadScene("gameplay");
+            else sceneManagerScript.FadeAndLoadScene("MainMenu");
         }
 
 
@@ -514,8 +544,8 @@ namespace DRAVOLIN.Managers
     GameConstants.LEVELNO++;
     if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
     Time.timeScale = 1;
-    if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) SceneManager.LoadScene(nextLevelName);
-    else SceneManager.LoadScene("MainMenu");
+    if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) sceneManagerScript.FadeAndLoadScene(nextLevelName);
+    else sceneManagerScript.FadeAndLoadScene("MainMenu");
           
         }
 
@@ -527,7 +557,7 @@ namespace DRAVOLIN.Managers
             ButtonClickAudioSource.Play();
             Loading.SetActive(true);
             Time.timeScale = 1;
-            SceneManager.LoadSceneAsync(s);
+            sceneManagerScript.FadeAndLoadScene(s);
 
         }
 

@@ -175,11 +175,11 @@ namespace DRAVOLIN.Managers
 		}
 
 		/// <summary>
-		/// Only stops the countdown in Update; no callback is raised here.
+		/// Stops the countdown in Update and fails the level for running out of time.
 		/// </summary>
 		public void OnTimeUp () {
 			TimeUp = true;
-		
+			GameManager.instance.LevelFailReciever ((int)FailReason.Timeout);
 		}
 
 		public void OnLevelComplete () {

@@ -160,12 +160,20 @@ namespace DRAVOLIN.Managers
 
         void OnDisable()
         {
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.onCompleteRewardedVideo -= CompleteReward;
+            }
         }
 
 
 
         public void ShowRewaredVideo()
         {
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.showRewardedVideo();
+            }
         }
 
 
@@ -269,7 +277,7 @@ namespace DRAVOLIN.Managers
 
             Loading.SetActive(true);
 
-            SceneManager.LoadSceneAsync(toPlay);
+            FindObjectOfType<SceneManagerScript>().FadeAndLoadScene(toPlay);
         }
 
         void OnEnable()
@@ -285,6 +293,10 @@ namespace DRAVOLIN.Managers
             Loading.SetActive(false);
 
             UnLockLevels();
+            if (AdsPlugin.Instance)
+            {
+                AdsPlugin.Instance.onCompleteRewardedVideo += CompleteReward;
+            }
         }
 
 
@@ -347,12 +359,12 @@ namespace DRAVOLIN.Managers
 
         public void MainMenuPlayPress(GameObject nextPoint)
         {
-            if (PlayerPrefs.GetInt("ftue", 0) == 0)
+            if (PlayerPrefs.GetInt("TUTDone", 0) == 0)
             {
                 Loading.SetActive(true);
                 Invoke("StartFTUE", 0.5f);
             }
-            if (PlayerPrefs.GetInt("ftue", 0) == 1)
+            if (PlayerPrefs.GetInt("TUTDone", 0) == 1)
             {
                 nextPoint.SetActive(true);
                 if (PlayerPrefs.GetInt("RemoveAds", 0) != 1)
