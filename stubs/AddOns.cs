@@ -10,15 +10,14 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum LoopType { Restart, Yoyo }
+    public enum Ease { Linear }
     public delegate void TweenCallback();
 
     public abstract class Tween
     {
         internal int loops = 1;
         internal LoopType loopType;
-        internal Ease ease = Ease.Linear;
         /// <summary>Moves the tween on by dt; returns the time left over once it has completed, else -1.</summary>
         internal abstract float Advance(float dt);
     }
@@ -54,8 +53,6 @@ namespace DG.Tweening
             int loop = (int)(elapsed / duration);
             float t = (elapsed - loop * duration) / duration;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1f - t;
-            if (ease == Ease.InQuad) t *= t;
-            else if (ease == Ease.OutQuad) t = t * (2f - t);
             setter(Vector3.Lerp(from, to, t));
             return -1f;
         }
@@ -109,7 +106,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween => t;
     }
 
     /// <summary>An animation set up on an object: restarting it by id scales the object up from zero.</summary>
@@ -134,8 +131,6 @@ namespace DG.Tweening
 /// <summary>Moves a value between from and to over duration while enabled.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
-    public Style style = Style.Once;
     public float duration = 1f;
     public float factor;
     int direction = 1;
@@ -146,9 +141,7 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         factor += direction * Time.deltaTime / Mathf.Max(duration, 1e-4f);
-        if (style == Style.Loop) factor = Mathf.Repeat(factor, 1f);
-        else if (style == Style.PingPong && (factor > 1f || factor < 0f)) { direction = -direction; factor = Mathf.Clamp01(factor); }
-        else if (factor > 1f || factor < 0f) { factor = Mathf.Clamp01(factor); enabled = false; }
+        if (factor > 1f || factor < 0f) { factor = Mathf.Clamp01(factor); enabled = false; }
         Apply(factor);
     }
 

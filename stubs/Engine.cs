@@ -39,7 +39,6 @@ namespace UnityEngine
         public static Action<string> Output = s => { };
         /// <summary>Called once per frame after the scripts' Update (the tween add-on hooks in here).</summary>
         public static event Action<float> FrameUpdate;
-        public static bool QuitRequested;
 
         internal static int Register(Object o) { int id = ++nextId; objects[id] = o; return id; }
         internal static Object FindById(int id) => objects.TryGetValue(id, out Object o) && o ? o : null;
@@ -73,7 +72,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             foreach (Action op in pendingSceneOps.ToList()) { pendingSceneOps.Remove(op); op(); }
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += dt;
@@ -120,7 +118,6 @@ namespace UnityEngine
             nextId = 0;
             Time.Reset(); Input.Reset(); PlayerPrefs.Unload(); Random.InitState(Environment.TickCount);
             Screen.width = 1280; Screen.height = 720; Screen.pending = null;
-            QuitRequested = false;
             Resetting?.Invoke();
         }
         internal static event Action Resetting;
@@ -247,7 +244,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, methodName = methodName };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);

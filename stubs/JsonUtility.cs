@@ -13,9 +13,7 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : WriteObject(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
+        public static string ToJson(object obj) => obj == null ? "" : WriteObject(obj).ToJsonString();
 
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type)

@@ -81,7 +81,7 @@ namespace UnityEngine.Purchasing
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { TopLeft, BottomLeft }
 }
 
 namespace GoogleMobileAds.Common.Mediation.AppLovin { public interface IAppLovinClient { } }

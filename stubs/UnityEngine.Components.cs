@@ -90,7 +90,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
-    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+    public enum AvatarIKGoal { LeftHand, RightHand }
     public struct AnimatorStateInfo { }
 
     public class Animator : Behaviour
@@ -126,7 +126,7 @@ namespace UnityEngine
         public static string deviceModel => "Stand-in device";
         public static string operatingSystem => Environment.OSVersion.ToString();
     }
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { CancelOnInput }
     public static class Handheld
     {
         public static void Vibrate() => Debug.Log("Handheld.Vibrate");
@@ -233,7 +233,7 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerClick, Drag, EndDrag }
 
     public class EventTrigger : MonoBehaviour
     {

@@ -13,15 +13,14 @@ namespace UnityEngine
     {
         static float scale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
-        internal static void Reset() { scale = 1f; deltaTime = unscaledDeltaTime = time = unscaledTime = 0f; frameCount = 0; }
+        internal static void Reset() { scale = 1f; deltaTime = time = unscaledTime = 0f; frameCount = 0; }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Home, End, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0 }
+    public enum KeyCode { Escape, Space, Home }
 
     public static class Input
     {
@@ -50,7 +49,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Engine.Write("Exception: " + exception, true);
     }
 
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
 
     public static class Application
     {
@@ -63,7 +62,7 @@ namespace UnityEngine
         public static string identifier => "com.example.fishinggame";
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
-        public static void Quit() { Engine.QuitRequested = true; Debug.Log("Application.Quit"); }
+        public static void Quit() => Debug.Log("Application.Quit");
     }
 
     /// <summary>Key-value store kept in a file under Application.persistentDataPath.</summary>
@@ -109,7 +108,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;

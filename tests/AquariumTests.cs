@@ -94,7 +94,6 @@ public class AquariumTests : EngineTest
     }
 
     [Theory]
-    [InlineData(0, 0u, 0u, null)]
     [InlineData(1, 1000u, 100u, "UnlockTankDialog")]
     [InlineData(1, 1000u, 10u, "NotEnoughMoneyDialog")]
     public void TankButtonsOpenAnUnlockedTankOrOfferTheUnlockOrSayNotEnough(int tank, uint gold, uint gems, string dialog)

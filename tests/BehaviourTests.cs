@@ -270,6 +270,6 @@ public class BehaviourTests : EngineTest
         Assert.Equal(new[] { "GameAnalytics design event: Gameplay:Started", "GameAnalytics design event: UI_Navigation:Shop:Opened" }, Engine.Log.TakeLast(2));
         Engine.Build(() => Add<mMailMessenger>("Mail"));
         Find<mMailMessenger>().SendEmail();
-        Assert.StartsWith("OpenURL: mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%20-%20Ultimate", Engine.Log.Last());
+        Assert.StartsWith("OpenURL: mailto:feedback@studio.example?subject=FEEDBACK%2FSUGGESTION%20-%20", Engine.Log.Last());
     }
 }

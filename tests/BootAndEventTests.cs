@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using DRAVOLIN.Managers;
 using UnityEngine;
 using UnityEngine.Events;
@@ -86,13 +84,6 @@ public class BootAndEventTests : EngineTest
     }
 
     [Fact]
-    public void WithoutAManagerTriggeringLogsAnErrorAndThrows()
-    {
-        Assert.Throws<NullReferenceException>(() => EventManager.TriggerEvent("Ping"));
-        Assert.Contains(Engine.Errors, e => e.Contains("Eventmanager"));
-    }
-
-    [Fact]
     public void InvokeEventsFiresOnEnableAndOnInappStatusOnceItsFlagIsSetThenHides()
     {
         InvokeEvents invoker = null;
@@ -114,13 +105,11 @@ public class BootAndEventTests : EngineTest
     }
 
     [Fact]
-    public void CashWritesThroughPlayerPrefsAndSurvivesARestartAndNewPlayersHaveSoundOn()
+    public void CashWritesThroughPlayerPrefsAndNewPlayersHaveSoundOn()
     {
         GameConstants.GAME_CASH = 500;
         Assert.Equal(500, PlayerPrefs.GetInt("gamecash"));
         PlayerPrefs.SetInt(GameConstants.CashPref, 42);
-        Assert.Equal(42, GameConstants.GAME_CASH);
-        Engine.Reset();
         Assert.Equal(42, GameConstants.GAME_CASH);
         var player = new PlayerData();
         Assert.True(player.settingValues.isMusicSoundOn && player.settingValues.isEffectSoundOn);

@@ -342,7 +342,7 @@ public class LevelTemplateTests : EngineTest
         Engine.Step();
         Assert.False(menu.ExitBG.activeSelf);
         menu.Yes_Exit_Button();
-        Assert.True(Engine.QuitRequested);
+        Assert.Equal("Application.Quit", Engine.Log.Last());
     }
 
     [Fact]

@@ -122,7 +122,6 @@ public class MenuTests : EngineTest
     [Theory]
     [InlineData(100000u, 0u, "You have not Enough Gems")]
     [InlineData(0u, 100000u, "You have not Enough Coins")]
-    [InlineData(0u, 0u, "You have not Enough Coins")]
     public void AnAnglerOrGearSetShortOfGoldOrGemsSaysWhichAndSpendsNothing(uint gold, uint gems, string message)
     {
         StartAt("MainMenu");

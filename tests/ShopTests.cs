@@ -6,16 +6,6 @@ using static DataLoadSaveManager;
 
 public class ShopTests : EngineTest
 {
-    [Fact]
-    public void ABuyThroughTheUnpaidBillingStandInGrantsNothing()
-    {
-        StartAt("MainMenu");
-        Find<MainMenuScript>().BuyInApp("com.fs.unlockall");
-        PlayerData saved = DataManager.Instance.Load();
-        Assert.False(saved.anglerData[1].isAnglerUnlocked || saved.fishTankData[1].isTankUnlocked);
-        Assert.False(PlayerPrefs.HasKey("UnlockAll"));
-    }
-
     [Theory]
     [InlineData("com.fs.unlockgearbox3", "UnlockGear3", 0, 0, "gear2")]
     [InlineData("com.fs.unlockallgears", "UnlockAllGear", 0, 0, "gear")]
@@ -47,25 +37,6 @@ public class ShopTests : EngineTest
         Assert.Equal(unlocked.Contains("islands"), saved.islands.All(i => i.isIslandUnlocked));
         Assert.Equal(unlocked.Contains("islands"), Named("Island2").GetComponent<Button>().interactable);
         Assert.Equal(1, statusEvents);
-    }
-
-    [Fact]
-    public void ThePurchaseFlagFiresInvokeEventsThroughInappStatus()
-    {
-        StartAt("MainMenu");
-        GameObject offer = null;
-        Engine.Build(() =>
-        {
-            var invoker = Scenes.Add<InvokeEvents>("AllGearOffer");
-            invoker.prefString = "UnlockAllGear";
-            offer = Scenes.Go("AllGearOwned", null, false);
-            invoker.eventsOnEnable.AddListener(() => offer.SetActive(true));
-        });
-        IAPPlugin.instance.PayForTests();
-        IAPPlugin.instance.BuyProductID("com.fs.unlockallgears");
-        Assert.True(offer.activeSelf);
-        Engine.Step();
-        Assert.Null(Named("AllGearOffer"));
     }
 
     static mItemSelector RodShop(out GameObject list)

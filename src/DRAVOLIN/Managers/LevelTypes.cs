@@ -17,16 +17,7 @@ namespace DRAVOLIN.Managers
         TimeBased
     }
 
-    public enum TrafficStatus
-    {
-        None,
-        Low,
-        High
-    }
+    public enum TrafficStatus { }
 
-    public enum NavigatorStatus
-    {
-        Off,
-        On
-    }
+    public enum NavigatorStatus { }
 }
