@@ -313,7 +313,6 @@ public static class Scenes
         var flock = Add<GlobalFlock>("GlobalFlock", world);
         flock.numFish = 5;
         flock.fishPrefab = swimmer;
-        flock.myFlock = flock;
         flock.isAqurium = true;
     }
 

@@ -64,6 +64,7 @@ public class AngelrsManager : DataLoadSaveManager
 			DataLoadSaveManager.data.selectedAnglerIndex = index;
 			DataLoadSaveManager.SaveLoad();
 			EventManager.TriggerEvent("SetDataOnNextScreen");
+			AngelrsManager.ShowAnglersInfo();
 			// A count of 3 is the top level. Below it the shown price belongs to the next level,
 			// so a count of 1 shows entry 2. anglerLicenceUpgrade therefore needs entries 0 to 3.
 			if (DataLoadSaveManager.data.anglerData[index].anglerUpgradeCount == 3)
@@ -146,12 +147,12 @@ public class AngelrsManager : DataLoadSaveManager
 			AngelrsManager.ShowAnglersInfo();
 			return;
 		}
-		// The coin shortfall is checked first, so when both fall short the coins message is shown.
-		if (DataLoadSaveManager.data.gold < DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.unlockpriceGoldCoins)
+		// Each shortfall alone has its own message; when both fall short, the final branch says so.
+		if (DataLoadSaveManager.data.gold < DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.unlockpriceGoldCoins && DataLoadSaveManager.data.gems >= DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.UnlockPriceGems)
 		{
 			notEnoughText.text = "You have not Enough Coins";
 		}
-		else if (DataLoadSaveManager.data.gems < DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.UnlockPriceGems)
+		else if (DataLoadSaveManager.data.gems < DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.UnlockPriceGems && DataLoadSaveManager.data.gold >= DataLoadSaveManager.data.anglerData[anglerIndex].anglerData.unlockpriceGoldCoins)
 		{
 			notEnoughText.text = "You have not Enough Gems";
 		}

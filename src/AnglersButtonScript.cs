@@ -53,7 +53,7 @@ public class AnglersButtonScript : DataLoadSaveManager
 		if (DataLoadSaveManager.data.anglerData[anglerIndex].isAnglerUnlocked)
 		{
 			anglerUnlockPriceText.text = "Owned";
-			anglerinUseText.text = "";
+			anglerinUseText.text = DataLoadSaveManager.data.selectedAnglerIndex == anglerIndex ? "In Use" : "";
 			unlockAtLevel.text = "Unlocked";
 		}
 		else if (DataLoadSaveManager.data.selectedAnglerIndex == anglerIndex)

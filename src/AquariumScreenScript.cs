@@ -89,10 +89,15 @@ public class AquariumManager : DataLoadSaveManager
     /// <summary>
     /// Makes one button per fish in each unlocked tank, in tank then fish order, so
     /// aquriumButtonFishList indices follow that flattened order rather than the index within a
-    /// tank.
+    /// tank. The buttons of an earlier enable are removed first.
     /// </summary>
     void PopulateAquriumFishData()
     {
+        foreach (GameObject button in aquriumButtonFishList)
+        {
+            Destroy(button);
+        }
+        aquriumButtonFishList.Clear();
         for (int tanks = 0; tanks < data.fishTankData.Count; tanks++)
         {
             if (data.fishTankData[tanks].isTankUnlocked)
@@ -115,7 +120,7 @@ public class AquariumManager : DataLoadSaveManager
     }
     private void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             GoBack();
         }
@@ -303,7 +308,7 @@ public class AquariumManager : DataLoadSaveManager
         }
     }
     /// <summary>
-    /// Also called every frame while Escape is held, through Update.
+    /// Also called once each time Escape is pressed, through Update.
     /// </summary>
     public void GoBack()
     {

@@ -118,9 +118,10 @@ public class AquriumFishButtonScript : DataLoadSaveManager
         fishRankingSlider.value = (int)data.fishTankData[tankIndex].fishInTank[fishIndex].fishTankScriptables.rareity;
         fishLengthText.text = "" + data.fishTankData[tankIndex].fishInTank[fishIndex].fishLength.ToString("F2") + " ft.";
 
-        // Adds another listener on each call, so re-enabling stacks click handlers and a click
-        // opens the dialog that many times.
-        GetComponent<Button>().onClick.AddListener(() => { FishButtonFun(); });
+        // Re-enabling calls this again, so the listener of an earlier call is removed first and a
+        // click opens the dialog once.
+        GetComponent<Button>().onClick.RemoveListener(FishButtonFun);
+        GetComponent<Button>().onClick.AddListener(FishButtonFun);
         Debug.Log(data.fishTankData[tankIndex].fishInTank[fishIndex].isFishFullyGrown);
 
         

@@ -1,10 +1,13 @@
 using UnityEngine;
+using System.Collections;
 
 public class CameraResolution : MonoBehaviour {
 
-    void Start()
+    IEnumerator Start()
     {
         Screen.SetResolution(1280, 720, true);
+        // The new size takes effect when the frame ends, so the aspect is read in the next frame.
+        yield return null;
         // The target aspect is 3:2, which is 1.5.
         float targetaspect = 3.0f / 2.0f;
         float windowaspect = (float)Screen.width / (float)Screen.height;

@@ -104,13 +104,12 @@ public class FishGearSetManager : DataLoadSaveManager
         }
         else
         {
-            // The gold check runs first, so when both are short the coins message is shown and the
-            // final branch is never reached.
-            if(data.gold < data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.goldCoinsToUnlock)
+            // Each shortfall alone has its own message; when both are short, the final branch says so.
+            if(data.gold < data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.goldCoinsToUnlock && data.gems >= data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.gemToUnlock)
             {
                 notEnoughText.text = "You have not Enough Coins";
             }
-            else if(data.gems < data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.gemToUnlock)
+            else if(data.gems < data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.gemToUnlock && data.gold >= data.rodsGearSetData[fishGearBoxIndex].rodGearSetData.goldCoinsToUnlock)
             {
                 notEnoughText.text = "You have not Enough Gems";
             }

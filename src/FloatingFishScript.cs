@@ -56,9 +56,10 @@ public class FloatingFishScript : DataLoadSaveManager
 
     IEnumerator FishFloatingCoroutine()
     {
-        wait = new WaitForSeconds(t);
         while (true)
         {
+            // Built each time, so every toggle waits the newly drawn t.
+            wait = new WaitForSeconds(t);
             yield return wait;
             moveForward = !moveForward;
             t = Random.Range(3, 6);

@@ -19,6 +19,7 @@ public class GamePlayFTUE : MonoBehaviour
     public Text tutorialText;
 
     WaitForSeconds wait;
+    Sequence sequence;
 
     private void Start()
     {
@@ -50,8 +51,9 @@ public class GamePlayFTUE : MonoBehaviour
         });
         tutorialText.text = helpStrings[index];
         // Moves the image, shows the text, then pulses it. 10000 yoyo loops of 1.2 seconds keep it
-        // pulsing for about 3.3 hours.
-        DOTween.Sequence().Append(tutorialImage.DOMove(toMoveTransforms[index].transform.position, 0.3f)).AppendCallback(ShowTutorialText).Append(tutorialImage.DOScale(new Vector3(1, 1, 0), 0.3f)).Append(tutorialImage.DOScale(new Vector3(1.2f, 1.2f, 0), 1.2f).SetLoops(10000, LoopType.Yoyo).SetEase(Ease.Linear));
+        // pulsing for about 3.3 hours, unless the next step stops it first.
+        sequence?.Kill();
+        sequence = DOTween.Sequence().Append(tutorialImage.DOMove(toMoveTransforms[index].transform.position, 0.3f)).AppendCallback(ShowTutorialText).Append(tutorialImage.DOScale(new Vector3(1, 1, 0), 0.3f)).Append(tutorialImage.DOScale(new Vector3(1.2f, 1.2f, 0), 1.2f).SetLoops(10000, LoopType.Yoyo).SetEase(Ease.Linear));
     }
 
     void ShowTutorialText()

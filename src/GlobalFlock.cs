@@ -44,6 +44,7 @@ public class GlobalFlock : DataLoadSaveManager
     // Start is called before the first frame update
     public void Start()
     {
+        myFlock = this;
         if (isAqurium)
         {
             for (int i = 0; i < numFish; i++) //spawning default fish
@@ -52,8 +53,6 @@ public class GlobalFlock : DataLoadSaveManager
                 Vector3 pos = this.transform.position + new Vector3(Random.Range (-10,10), Random.Range(-10, 10), Random.Range(-10, 10));
                 allFish.Add(Instantiate(fishPrefab, pos, Quaternion.identity, transform));
                 allFishFlock.Add(allFish[i].GetComponent<Flock>());
-                // This runs before myFlock is set to this below, so these fish receive the value
-                // assigned in the Inspector.
                 allFish[i].GetComponent<Flock>().flockManager = myFlock;
             }
             //spawning fish inside the tank
@@ -74,7 +73,6 @@ public class GlobalFlock : DataLoadSaveManager
         }
 
         mainCamera = Camera.main;
-        myFlock = this;
         goalPos = transform.position;
         // Fog matches the camera background, so distant fish fade into it.
         RenderSettings.fogColor = Camera.main.backgroundColor;

@@ -21,6 +21,8 @@ public class MainMenuFTUE : MonoBehaviour
 
     private WaitForSeconds wait;
 
+    private Sequence sequence;
+
     private void Start()
     {
         wait = new WaitForSeconds(0.8f);
@@ -54,7 +56,9 @@ public class MainMenuFTUE : MonoBehaviour
             OnTurorialButtonClick();
         });
         tutorialText.text = helpStrings[index];
-        Sequence sequence = DOTween.Sequence();
+        // The previous step's pulse is stopped, so it does not fight this step's move and scale.
+        sequence?.Kill();
+        sequence = DOTween.Sequence();
 
         // Moves onto the button in 0.3 s, resets the scale, then pulses between 1 and 1.2. For
         // example, 10000 yoyo loops of 1.2 s run about 3.3 hours.

@@ -12,6 +12,7 @@ public class MouseOrbitScript : MonoBehaviour
     public float minDistance = 4.0f;
     public float maxDistance = 12.0f;
     public bool isDrag;
+    bool canDrag = true;
     float x;
     float y;
 
@@ -45,6 +46,7 @@ public class MouseOrbitScript : MonoBehaviour
     public void SetTarget(bool canDrag, Transform t, float yOffset)
     {
         target = t;
+        this.canDrag = canDrag;
         offset = new Vector3(offset.x, yOffset, offset.z);
        
         // Draggable targets start behind the target's facing at 30 degrees pitch and full
@@ -125,7 +127,8 @@ public class MouseOrbitScript : MonoBehaviour
     public void OnPointerDrag(PointerEventData eventData)
     {
 
-        isDrag = true;
+        // A fixed view set by SetTarget does not turn.
+        isDrag = canDrag;
 
     }
 

@@ -77,7 +77,12 @@ public class SceneManagerScript : MonoBehaviour
             faderCanvasGroup.alpha = Mathf.MoveTowards(faderCanvasGroup.alpha, finalAlpha, fadeSpeed * Time.deltaTime);
             yield return null;
         }
-        isFading = false;
-        faderCanvasGroup.blocksRaycasts = false;
+        // Only the fade back in ends a switch: after fading out the scenes are still changing, so
+        // later requests stay dropped and clicks blocked.
+        if (finalAlpha == 0f)
+        {
+            isFading = false;
+            faderCanvasGroup.blocksRaycasts = false;
+        }
     }
 }

@@ -31,7 +31,7 @@ public class ftueTip : MonoBehaviour
     /// </summary>
     public void STARTED(float i) { if (!started) { StartCoroutine("ts", i);started = true; } }
     public void COMPLETED(float i) { if (!completed) { StartCoroutine("tc", i);completed = true; } }
-    IEnumerator tc(float i) { yield return new WaitForSeconds(i); Time.timeScale = 1; tip.SetActive(false); this.gameObject.SetActive(false); }
+    IEnumerator tc(float i) { yield return new WaitForSecondsRealtime(i); Time.timeScale = 1; tip.SetActive(false); this.gameObject.SetActive(false); }
     /// <summary>
     /// Waits in real time so the delay still holds while timeScale is slowed.
     /// </summary>

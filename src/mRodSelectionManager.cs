@@ -97,10 +97,10 @@ public class mRodSelectionManager : DataLoadSaveManager
        
         if (isFailOffer)
         {
-            // Replaces the balance with 20000 rather than adding; the early return leaves
-            // isFailOffer set.
+            // Replaces the balance with 20000 rather than adding; the offer is used up.
             PlayerPrefs.SetInt("money", 20000);
             failOffer.SetActive(false);
+            isFailOffer = false;
             return;
         }
         else 

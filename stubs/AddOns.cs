@@ -18,6 +18,7 @@ namespace DG.Tweening
     {
         internal int loops = 1;
         internal LoopType loopType;
+        public void Kill() => DOTween.active.Remove(this);
         /// <summary>Moves the tween on by dt; returns the time left over once it has completed, else -1.</summary>
         internal abstract float Advance(float dt);
     }

@@ -104,6 +104,7 @@ namespace UnityEngine
         public static void RunSeconds(float seconds, float dt = 1f / 60f) => Run(Math.Max(1, (int)Math.Ceiling(seconds / dt - 1e-3)), dt);
 
         public static void TapKey(KeyCode key) => Input.next.Add(key);
+        public static void HoldKey(KeyCode key, bool down) { if (down && Input.held.Add(key)) Input.next.Add(key); else if (!down) Input.held.Remove(key); }
         public static void SetMouse(bool held, Vector3 position) { Input.mouseHeld = held; Input.mousePosition = position; }
         public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
 

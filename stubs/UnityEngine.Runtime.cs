@@ -26,12 +26,14 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> next = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> tapped = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static bool mouseHeld;
         public static Vector3 mousePosition { get; internal set; }
 
-        // A tapped key is down, held and released within the one frame it is given for.
-        public static bool GetKey(KeyCode key) => tapped.Contains(key);
+        // A tapped key is down, held and released within the one frame it is given for; a held key
+        // stays down in the frames after it until it is let go.
+        public static bool GetKey(KeyCode key) => tapped.Contains(key) || held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => tapped.Contains(key);
         public static bool GetKeyUp(KeyCode key) => tapped.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
@@ -39,7 +41,7 @@ namespace UnityEngine
 
         internal static void BeginFrame() { tapped.Clear(); tapped.UnionWith(next); next.Clear(); }
         internal static void EndFrame() => tapped.Clear();
-        internal static void Reset() { next.Clear(); tapped.Clear(); axes.Clear(); mouseHeld = false; mousePosition = Vector3.zero; }
+        internal static void Reset() { next.Clear(); tapped.Clear(); held.Clear(); axes.Clear(); mouseHeld = false; mousePosition = Vector3.zero; }
     }
 
     public static class Debug

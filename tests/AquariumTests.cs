@@ -27,6 +27,15 @@ public class AquariumTests : EngineTest
         Assert.Equal("2 / 5", TextOf("Canvas/FishCountText"));
         Assert.Equal("1000", TextOf("Canvas/GoldText"));
         Assert.Equal(new[] { "Bluegill", "Perch", "Bass" }, Buttons().Select(b => b.fishNameText.text));
+        GameObject canvas = Named("Canvas");
+        canvas.SetActive(false);
+        canvas.SetActive(true);
+        Engine.Step();
+        Assert.Equal(new[] { "Bluegill", "Perch", "Bass" }, Buttons().Select(b => b.fishNameText.text));
+        Assert.Equal(3, Object.FindObjectsOfType<AquriumFishButtonScript>().Length);
+        Buttons()[2].gameObject.SetActive(false);
+        Buttons()[2].gameObject.SetActive(true);
+        Assert.Single(Buttons()[2].GetComponent<Button>().onClick.listeners);
 
         Buttons()[2].GetComponent<Button>().onClick.Invoke();
         Engine.Step();
@@ -142,8 +151,11 @@ public class AquariumTests : EngineTest
         var manager = Find<AquariumManager>();
         manager.GoToAquariumGameState((int)AquariumState.FishScreen);
         Assert.True(manager.aquriumScreenFish.activeSelf && !manager.aquriumScreenMain.activeSelf);
-        Engine.TapKey(KeyCode.Escape);
-        Engine.Step();
+        Engine.HoldKey(KeyCode.Escape, true);
+        Engine.Run(3);
+        Engine.HoldKey(KeyCode.Escape, false);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal("Aquarium", SceneManager.GetActiveScene().name);
         Assert.Equal(AquariumState.AquriumScreen, manager.aquariumState);
         Assert.True(manager.aquriumScreenMain.activeSelf && !manager.aquriumScreenFish.activeSelf);
 
@@ -212,6 +224,7 @@ public class AquariumTests : EngineTest
         var flock = Find<GlobalFlock>();
         Engine.Step();
         Assert.Equal(5 + 3, flock.allFishFlock.Count);
+        Assert.All(flock.allFishFlock, fish => Assert.Same(flock, fish.flockManager));
         Assert.Equal(3, Find<AquariumManager>().aquriumFishList.Count);
         Assert.Same(Find<AquariumManager>().aquarium[1].transform, Find<AquariumManager>().aquriumFishList[2].transform.parent);
 

@@ -185,13 +185,13 @@ public class BehaviourTests : EngineTest
             orbit.eventTrigger = Add<EventTrigger>("DragArea");
             orbit.target = Go("Boat").transform;
         });
-        Engine.Step();
+        Engine.Run(2);
         Assert.Equal((0.844f, 0.078f), (camera.rect.width, camera.rect.x), new FloatPairComparer());
         (Screen.width, Screen.height) = (1024, 768);
         Camera fourByThree = null;
         Engine.Build(() => (fourByThree = Add<Camera>("Camera43")).gameObject.AddComponent<CameraResolution>());
-        Engine.Step();
-        Assert.Equal((0.889f, 0.056f), (fourByThree.rect.height, fourByThree.rect.y), new FloatPairComparer());
+        Engine.Run(2);
+        Assert.Equal((0.844f, 1f), (fourByThree.rect.width, fourByThree.rect.height), new FloatPairComparer());
         Assert.Equal(1280, Screen.width);
         orbit.SetTarget(true, orbit.target, 1f);
         Engine.Step();

@@ -21,6 +21,14 @@ public class BootAndEventTests : EngineTest
         Assert.Equal(0f, Find<SceneManagerScript>().faderCanvasGroup.alpha);
         Assert.NotNull(DataManager.Instance);
         Assert.Empty(Engine.Errors);
+
+        var scenes = Find<SceneManagerScript>();
+        scenes.FadeAndLoadScene("Aquarium");
+        Engine.Run(55);
+        for (int i = 0; i < 15; i++, Engine.Step()) scenes.FadeAndLoadScene("MainMenu");
+        Engine.RunSeconds(3f);
+        Assert.Equal(new[] { "Persistent", "Aquarium" }, new[] { SceneManager.GetSceneAt(0).name, SceneManager.GetActiveScene().name });
+        Assert.Equal(2, SceneManager.sceneCount);
     }
 
     [Fact]

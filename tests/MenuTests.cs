@@ -98,7 +98,7 @@ public class MenuTests : EngineTest
         Assert.Equal("200", TextOf("Canvas/GoldText"));
         Assert.Equal("80", TextOf("Canvas/GemsText"));
         Assert.Equal("Owned", TextOf("AnglerCard1/Price"));
-        Assert.Equal("", TextOf("AnglerCard1/InUse"));
+        Assert.Equal("In Use", TextOf("AnglerCard1/InUse"));
         Assert.Equal(1, data.selectedAnglerIndex);
         Assert.Equal("400", TextOf("AnglerDialog/UpgradePriceText"));
 

@@ -397,8 +397,8 @@ public class RoundTests : EngineTest
         Engine.Step();
         Assert.NotNull(Named("Tip/TipText"));
         Assert.Equal(0.001f, Time.timeScale);
-        tip.COMPLETED(0f);
-        Engine.Step();
+        tip.COMPLETED(0.5f);
+        Engine.RunSeconds(0.6f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Named("Tip"));
     }

@@ -200,6 +200,10 @@ public class ShopTests : EngineTest
         selection.ShowRewardedVideo();
         Assert.Equal(20000, PlayerPrefs.GetInt("money"));
         Assert.False(selection.failOffer.activeSelf);
+        PlayerPrefs.SetInt("money", 5);
+        selection.powerup.cooldown = 9;
+        selection.ShowRewardedVideo();
+        Assert.Equal((5, 1f), (PlayerPrefs.GetInt("money"), selection.powerup.cooldown));
     }
 
     [Theory]
