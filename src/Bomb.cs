@@ -49,12 +49,14 @@ public class Bomb : MonoBehaviour {
             manager.LevelFailed();
             gameObject.SetActive(false);
         }
-        // Once the timer expires, LevelFailed is called every frame until the timer passes -3 and
-        // the bomb disables itself.
-        if (timer < 0)
+        // Once the timer expires without a win, LevelFailed is called once and the message stays
+        // until the timer passes -3 and the bomb disables itself.
+        if (timer < 0 && condition != 1)
         {
             Debug.Log("fail");
-            manager.LevelFailed();
+            if (condition != 3)
+                manager.LevelFailed();
+            condition = 3;
             fail2.SetActive(true);
             if (timer < -3)
                 gameObject.SetActive(false);

@@ -78,11 +78,18 @@ public class Navigator : MonoBehaviour {
 
 		// Height is ignored: dx 3 and dz 4 give 5, shown as "5m".
 		float distanceFlat = new Vector3(playerTargetDestination.transform.position.x - camera_Transform.position.x, 0, playerTargetDestination.transform.position.z - camera_Transform.position.z).magnitude;
-		// Both messages are hidden when the height gap is 10 or less.
+		// Both messages are hidden when the height gap is 10 or less; above it, the one for the
+		// target's side shows.
 		if(!(new Vector3(0,playerTargetDestination.transform.position.y - camera_Transform.position.y,0).magnitude>10))
 		{
 			if (UpMSG != null) UpMSG.SetActive (false);
 			if (DownMSG != null) DownMSG.SetActive (false);
+		}
+		else
+		{
+			bool above = playerTargetDestination.transform.position.y > camera_Transform.position.y;
+			if (UpMSG != null) UpMSG.SetActive (above);
+			if (DownMSG != null) DownMSG.SetActive (!above);
 		}
 
 		distance_Text.text = ((int)distanceFlat) + "m";

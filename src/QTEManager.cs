@@ -24,9 +24,8 @@ public class QTEManager : MonoBehaviour {
 	void Update () {
         if (speedDown)
         {
-            // The time scale is pushed toward 1.15, so from below 1.15 this speeds time up rather
-            // than slowing it.
-            Time.timeScale = Mathf.MoveTowards(Time.timeScale, 1.15f, myDeltaTime * 0.6f);
+            // The time scale is pushed down toward 0.15, the quick-time slow motion.
+            Time.timeScale = Mathf.MoveTowards(Time.timeScale, 0.15f, myDeltaTime * 0.6f);
         }
         if (speedUp)
         {

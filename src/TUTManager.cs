@@ -96,10 +96,12 @@ public class TUTManager : MonoBehaviour
             CurrentElement = element;
 
 			// Not awaited, so the step can complete before its message appears.
-			StartCoroutine(ShowCurrentElement(element));	
+			Coroutine showing = StartCoroutine(ShowCurrentElement(element));	
 
 			waiting = true;
 			yield return new WaitUntil(()=>{ return !waiting; });
+			// A message still waiting to appear belongs to the finished step, so it never shows.
+			StopCoroutine(showing);
 
 			ElementCompletion (element);
 

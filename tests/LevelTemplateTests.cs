@@ -162,6 +162,14 @@ public class LevelTemplateTests : EngineTest
         Engine.RunSeconds(2.5f);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Empty(Engine.Errors);
+
+        Engine.Reset();
+        GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
+        Boot(MakeGameManager);
+        game.Next();
+        Engine.RunSeconds(2.5f);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(GameConstants.MAX_MISSIONS, GameConstants.LEVELNO);
     }
 
     static Level MakeLevel(LevelMissionType type, int kills, int arrests)
@@ -295,6 +303,7 @@ public class LevelTemplateTests : EngineTest
         {
             selection = Add<LevelSelectionScript>("LevelSelection");
             selection.lvl_locks = Many(5, i => Go("Lock" + i));
+            selection.levelPairs = Many(3, i => Go("Pair" + i, null, i == 0));
             foreach (string name in new[] { "tapPanel", "MM", "levelSelection", "Loading", "exitPanel", "objectivePanel", "rewardedVideoButton", "notAvalible", "inAppOffer", "forwardButton", "backwardButton" })
                 typeof(LevelSelectionScript).GetField(name).SetValue(selection, Go(name, null, name == "MM" || name == "rewardedVideoButton"));
             selection.objectiveText = Add<Text>("ObjectiveText");
@@ -303,6 +312,14 @@ public class LevelTemplateTests : EngineTest
         selection.ShowRewaredVideo();
         Assert.Equal(3, PlayerPrefs.GetInt(GameConstants.LevelNoPref));
         Assert.False(selection.lvl_locks[3].activeSelf);
+        selection.ForwardButtonPress();
+        selection.ForwardButtonPress();
+        Assert.Equal(new[] { false, false, true }, selection.levelPairs.Select(p => p.activeSelf));
+        Assert.True(selection.backwardButton.activeSelf && !selection.forwardButton.activeSelf);
+        selection.BackwardButtonPress();
+        selection.BackwardButtonPress();
+        Assert.Equal(new[] { true, false, false }, selection.levelPairs.Select(p => p.activeSelf));
+        Assert.True(selection.forwardButton.activeSelf && !selection.backwardButton.activeSelf);
         selection.PressLevel(5);
         selection.GotoObjectiveScreen();
         Assert.Equal("Kill all enemy soldiers in the trench", selection.objectiveText.text);
@@ -390,10 +407,11 @@ public class LevelTemplateTests : EngineTest
     }
 
     [Theory]
-    [InlineData("42", "win")]
-    [InlineData("41", "fail")]
-    [InlineData("4", "fail2")]
-    public void TheBombCodeWinsFailsOrTimesOut(string typed, string shown)
+    [InlineData("42", "win", 0f)]
+    [InlineData("42", "win", 8.3f)]
+    [InlineData("41", "fail", 0f)]
+    [InlineData("4", "fail2", 0f)]
+    public void TheBombCodeWinsFailsOrTimesOut(string typed, string shown, float typedAt)
     {
         Bomb bomb = null;
         Boot(() =>
@@ -408,6 +426,7 @@ public class LevelTemplateTests : EngineTest
             bomb.fail = Go("fail", null, false);
             bomb.fail2 = Go("fail2", null, false);
         });
+        if (typedAt > 0) Engine.RunSeconds(typedAt);
         foreach (char digit in typed) typeof(Bomb).GetMethod(new[] { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" }[digit - '0']).Invoke(bomb, null);
         Engine.RunSeconds(shown == "fail2" ? 10.2f : 1.1f);
         Assert.NotNull(Named(shown));
@@ -429,20 +448,22 @@ public class LevelTemplateTests : EngineTest
             qte.gold = Many(4, i => Go("Gold" + i, null, false));
         });
         qte.stopTime();
-        Time.timeScale = 0.5f;
         Engine.Step();
-        Assert.True(Time.timeScale > 0.5f);
+        Assert.True(Time.timeScale < 1f);
         qte.QTEGameOver();
         Assert.True(qte.gold.All(g => g.activeSelf));
         Engine.RunSeconds(1.05f, 1f / 60f);
         Assert.False(qte.gold[0].activeSelf);
         if (resumed) qte.resumeTime();
-        Engine.RunSeconds(5f);
+        Engine.RunSeconds(10f);
         Assert.Equal(resumed ? 0 : 1, fails);
         if (!resumed) return;
         Assert.Equal(1f, Time.timeScale);
         game.Pause();
         Engine.Step();
         Assert.Equal(0f, Time.timeScale);
+        qte.stopTime();
+        Engine.RunSeconds(3f);
+        Assert.Equal(0.15f, Time.timeScale, 3);
     }
 }

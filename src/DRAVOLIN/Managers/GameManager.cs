@@ -528,10 +528,11 @@ namespace DRAVOLIN.Managers
             ButtonClickAudioSource.Play();
             Loading.SetActive(true);
             GameConstants.LEVELNO++;
-            if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
             Time.timeScale = 1;
             if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) sceneManagerScript.FadeAndLoadScene("gameplay");
             else sceneManagerScript.FadeAndLoadScene("MainMenu");
+            // Clamped after the choice, so Next after the last mission goes to the menu.
+            if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
         }
 
 
@@ -542,10 +543,10 @@ namespace DRAVOLIN.Managers
     ButtonClickAudioSource.Play();
     Loading.SetActive(true);
     GameConstants.LEVELNO++;
-    if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
     Time.timeScale = 1;
     if (GameConstants.LEVELNO <= GameConstants.MAX_MISSIONS) sceneManagerScript.FadeAndLoadScene(nextLevelName);
     else sceneManagerScript.FadeAndLoadScene("MainMenu");
+    if (GameConstants.LEVELNO >= GameConstants.MAX_MISSIONS) GameConstants.LEVELNO = GameConstants.MAX_MISSIONS;
           
         }
 

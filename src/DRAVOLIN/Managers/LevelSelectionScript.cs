@@ -189,6 +189,9 @@ namespace DRAVOLIN.Managers
                 forwardButton.SetActive(true);
                 backwardButton.SetActive(true);
             }
+            // The buttons above were set for the pair being left; the next pair takes its place.
+            levelPairs[currentPairOnScreen].SetActive(false);
+            levelPairs[++currentPairOnScreen].SetActive(true);
         }
 
         public void BackwardButtonPress()
@@ -203,6 +206,8 @@ namespace DRAVOLIN.Managers
                 backwardButton.SetActive(true);
                 forwardButton.SetActive(true);
             }
+            levelPairs[currentPairOnScreen].SetActive(false);
+            levelPairs[--currentPairOnScreen].SetActive(true);
         }
 
         public void ExitPanelActive()
