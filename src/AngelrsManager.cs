@@ -109,7 +109,6 @@ public class AngelrsManager : DataLoadSaveManager
 			DataLoadSaveManager.SaveLoad();
 			SetAnglerData(i);
 		}
-		AngelrsManager.ShowAnglersInfo();
 	}
 
 	public void UpgradeAngler()
