@@ -10,7 +10,7 @@ public class CameraResolution : MonoBehaviour {
         yield return null;
         // The target aspect is 3:2, which is 1.5.
         float targetaspect = 3.0f / 2.0f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         float scaleheight = windowaspect / targetaspect;
         Camera camera = GetComponent<Camera>();
 

@@ -14,7 +14,7 @@ public class EventManager : MonoBehaviour
         {
             if (!eventManager)//if it is not already there we find our instance
             {
-                eventManager = FindObjectOfType(typeof(EventManager)) as EventManager;
+                eventManager = FindObjectOfType<EventManager>();
             }
 
             // When no manager is found, this logs and returns null. The static methods below then

@@ -130,7 +130,7 @@ public class FloatingFishScript : DataLoadSaveManager
             PlayerPrefs.SetInt("hp", (int)fishData.hp);
         }
         PlayerPrefs.SetInt("model", fishData.FishId);
-        PlayerPrefs.SetInt("minPrice", (int)(fishData.fishMinimumSellCost));
+        PlayerPrefs.SetInt("minPrice", (int)fishData.fishMinimumSellCost);
         PlayerPrefs.SetFloat("len", fishData.minFishLength);
         PlayerPrefs.SetString("name", fishData.name);
     }

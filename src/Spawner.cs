@@ -98,7 +98,7 @@ public class Spawner : MonoBehaviour {
             if (!gameObject) Debug.Log("GameObject Null");
             if (!instance.spawnPoints[randomSpanwpoint]) Debug.Log("spawnPosition Null");
 
-            GameObject go = (GameObject)Instantiate(target, instance.spawnPoints[randomSpanwpoint].transform.position, Quaternion.identity);
+            GameObject go = Instantiate(target, instance.spawnPoints[randomSpanwpoint].transform.position, Quaternion.identity);
             // The clone is named by its key instead of getting the "(Clone)" suffix.
             go.name = Name;
             // The parent is looked up by the name "_AGENTS" on each call, not taken from AIParent.

@@ -44,13 +44,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = Engine.FindObjects(type).ToList();
-            Array array = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) array.SetValue(found[i], i);
-            return (Object[])array;
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -253,7 +253,7 @@ namespace DRAVOLIN.Managers
 
         void MuteAllAudio()
         {
-            AudioSource[] allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+            AudioSource[] allAudioSources = FindObjectsOfType<AudioSource>();
 
             foreach (AudioSource audioS in allAudioSources)
             {
@@ -266,7 +266,7 @@ namespace DRAVOLIN.Managers
         }
         void UnMuteAllAudio()
         {
-            AudioSource[] allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+            AudioSource[] allAudioSources = FindObjectsOfType<AudioSource>();
 
             foreach (AudioSource audioS in allAudioSources)
             {
