@@ -344,8 +344,7 @@ public class AquariumManager : DataLoadSaveManager
             {
                 for (int fish = 0; fish < data.fishTankData[tanks].fishInTank.Count; fish++)
                 {
-                    string jsonvalue = JsonUtility.ToJson((JsonDateTime)DateTime.Now);
-                    data.fishTankData[tanks].fishInTank[fish].jsonDate = jsonvalue;
+                    data.fishTankData[tanks].fishInTank[fish].jsonDate = JsonUtility.ToJson((JsonDateTime)DateTime.Now);
                     SaveLoad();
                 }
             }

@@ -161,8 +161,7 @@ public class AquriumFishButtonScript : DataLoadSaveManager
     }
     void SaveData()
     {
-        string jsonvalue = JsonUtility.ToJson((JsonDateTime)System.DateTime.Now);
-        data.fishTankData[tankIndex].fishInTank[fishIndex].jsonDate = jsonvalue;
+        data.fishTankData[tankIndex].fishInTank[fishIndex].jsonDate = JsonUtility.ToJson((JsonDateTime)System.DateTime.Now);
         // Stored with the timestamp, so the next load adds only the time since this save.
         data.fishTankData[tankIndex].fishInTank[fishIndex].remaingTimeToFullGrowth = FishCurrentGrowthTime;
         if (FishCurrentGrowthTime >= data.fishTankData[tankIndex].tankData.fishGrowthTime)
@@ -179,7 +178,6 @@ public class AquriumFishButtonScript : DataLoadSaveManager
     string TimeCalculations(float levelTime)
     {
         System.TimeSpan timeSpan = System.TimeSpan.FromSeconds(levelTime);
-        string timeString = "Time For 1 Energy Point " + string.Format("{0:d2} : {1:D2} ", timeSpan.Minutes, timeSpan.Seconds);
-        return timeString;
+        return "Time For 1 Energy Point " + string.Format("{0:d2} : {1:D2} ", timeSpan.Minutes, timeSpan.Seconds);
     }
 }

@@ -116,15 +116,14 @@ public class StringFish : MonoBehaviour
             }
             else if (tension != 0)
             {
-                float temp;
-                temp = tension / totalTension;
+                float tensionRatio = tension / totalTension;
                 // The outline shows at 85% of the maximum or more; with a maximum of 200, that is
                 // from 170.
-                if (temp >= 0.85)
+                if (tensionRatio >= 0.85)
                 {
                     tensionOutline.SetActive(true);
                 }
-                else if (temp < 0.85)
+                else if (tensionRatio < 0.85)
                 {
                     tensionOutline.SetActive(false);
                 }
@@ -176,8 +175,8 @@ public class StringFish : MonoBehaviour
         // moves when a power-up blocks the event.
         if (hp < hpcp)
         {
-            float i = totalHp * jumpPercentage;
-            if (cage && hpcp - hp > i)
+            float jumpThreshold = totalHp * jumpPercentage;
+            if (cage && hpcp - hp > jumpThreshold)
             {
                 hpcp = hp;
                 if (onJumpCalls != null && !powerUpInProgress)
@@ -249,10 +248,9 @@ public class StringFish : MonoBehaviour
     {
         if (frz)
         {
-            // The integer maximum is exclusive, so n is 1 or 2. Only lastDestination changes; the
-            // fish goes there on the next release.
-            int n = Random.Range(1, 3);
-            switch (n)
+            // The integer maximum is exclusive, so the pick is 1 or 2. Only lastDestination changes;
+            // the fish goes there on the next release.
+            switch (Random.Range(1, 3))
             {
                 case 1:
                     lastDestination = escapePoint1;
@@ -313,7 +311,6 @@ public class StringFish : MonoBehaviour
 
         fillSilhoute.gameObject.SetActive(true);
         dmgText.gameObject.SetActive(false);
-        int j = System.Convert.ToInt32(i);
         dmgText.text = i.ToString();
         dmgText.gameObject.SetActive(true);
         dmgText.gameObject.GetComponent<TweenPosition>().enabled = true;

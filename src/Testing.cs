@@ -25,8 +25,7 @@ public class Testing : MonoBehaviour
         set
         {
             // The setter ignores the assigned value and always maps from CurrentTime.
-            value = MapValue(0, maxtime, minLength, maxLength, CurrentTime);
-            currentLength = value;
+            currentLength = MapValue(0, maxtime, minLength, maxLength, CurrentTime);
 
         }
     }

@@ -70,8 +70,7 @@ public class fishingManager : DataLoadSaveManager
 
     private void EnabelRandomPanel()
     {
-        var x = Random.Range(0, planes.Length);
-        planes[x].SetActive(true);
+        planes[Random.Range(0, planes.Length)].SetActive(true);
     }
 
     public void underWaterInitialize()

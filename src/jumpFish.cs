@@ -65,7 +65,6 @@ private void Update()
         // The "model" preference, which defaults to 0, picks which element of Models is shown and
         // must be a valid index into it.
         Models[PlayerPrefs.GetInt("model")].SetActive(true);
-        int x = PlayerPrefs.GetInt("model");
     }
 
 
@@ -91,18 +90,14 @@ private void Update()
 
     IEnumerator flash()
     {
-        GameObject temp1 = Instantiate(Explosion1, Spine.transform.position, Quaternion.identity, Spine.transform);
-        Destroy(temp1, 1.5f);
+        Destroy(Instantiate(Explosion1, Spine.transform.position, Quaternion.identity, Spine.transform), 1.5f);
         // Realtime waits keep the four explosions 0.1 s apart even while time is slowed.
         yield return new WaitForSecondsRealtime(0.1f);
-        GameObject temp2 = Instantiate(Explosion2, Spine.transform.position, Quaternion.identity, Spine.transform);
-        Destroy(temp2, 1.5f);
+        Destroy(Instantiate(Explosion2, Spine.transform.position, Quaternion.identity, Spine.transform), 1.5f);
         yield return new WaitForSecondsRealtime(0.1f);
-        GameObject temp3 = Instantiate(Explosion3, Spine.transform.position, Quaternion.identity, Spine.transform);
-        Destroy(temp3, 1.5f);
+        Destroy(Instantiate(Explosion3, Spine.transform.position, Quaternion.identity, Spine.transform), 1.5f);
         yield return new WaitForSecondsRealtime(0.1f);
-        GameObject temp4 = Instantiate(Explosion4, Spine.transform.position, Quaternion.identity, Spine.transform);
-        Destroy(temp4, 1.5f);
+        Destroy(Instantiate(Explosion4, Spine.transform.position, Quaternion.identity, Spine.transform), 1.5f);
         yield return new WaitForSecondsRealtime(0.1f);
     }
 

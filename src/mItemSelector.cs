@@ -84,8 +84,7 @@ public class mItemSelector : MonoBehaviour {
 
             if(rodItems[i].purchasedID == boughtRods.rodsBoughtID[i])
             {
-                GameObject itemLot;
-                itemLot = Instantiate(itemUIPrefab,verticleScrollList.transform);
+                GameObject itemLot = Instantiate(itemUIPrefab,verticleScrollList.transform);
                 itemLot.GetComponent<mItemButton>().SetID(rodItems[i].purchasedID);
                 itemLot.GetComponent<mItemButton>().RodImage.sprite = rodItems[i].rodImage;
                 itemLot.GetComponent<mItemButton>().rodName.text = rodItems[i].name;

@@ -203,8 +203,6 @@ namespace DRAVOLIN.Managers
                 PlayerPrefs.SetInt("lvl", 1);
                 level = 1;
             }
-
-            int pr = PlayerPrefs.GetInt("RemoveAds", 0);
         }
 
         public void startGamePlaySound()
