@@ -5,20 +5,20 @@ using DG.Tweening;
 public class card : MonoBehaviour
 {
     public int Model;
-    panel p;
+    panel parentPanel;
     bool done;
 
     Image[] fish = new Image[3];
 
     void Start()
     {
-        p = GetComponentInParent<panel>();
+        parentPanel = GetComponentInParent<panel>();
         Exec();
     }
 
     private void OnEnable()
     {
-        p = GetComponentInParent<panel>();
+        parentPanel = GetComponentInParent<panel>();
         // Includes the card's own Image and inactive children, so index 1 needs at least two
         // Images.
         fish = GetComponentsInChildren<Image>(true);
@@ -35,7 +35,7 @@ public class card : MonoBehaviour
             // Exec runs from both Start and OnEnable. done makes the progress count once per card.
             if(!done)
             { 
-                p.incProgress(); 
+                parentPanel.incProgress(); 
                 done = true; 
             }
         }            

@@ -18,7 +18,7 @@ public class FloatingFishScript : DataLoadSaveManager
 
     public float pullingForce;
 
-    bool oc = true;
+    bool reportCatch = true;
 
     private fishingManager man;
 
@@ -94,11 +94,11 @@ public class FloatingFishScript : DataLoadSaveManager
                 anim.SetBool("caught", true);
                 save();
 
-                // oc makes sure caughtFish is reported only once per fish.
-                if (oc)
+                // reportCatch makes sure caughtFish is reported only once per fish.
+                if (reportCatch)
                 {
                     man.caughtFish();
-                    oc = false;
+                    reportCatch = false;
                 }
             }
         }
@@ -108,16 +108,16 @@ public class FloatingFishScript : DataLoadSaveManager
     {
         Debug.Log("Fish Id = " + fishData.FishId);
         // Stays 0 when this FishId is not in the current mission's fish list.
-        int a = 0;
+        int missionFishIndex = 0;
         for (int i = 0; i < data.islands[data.selectedIslandIndex].islandMission[data.selectedMissionIndex].missionFishData.Count; i++)
         {
             if (data.islands[data.selectedIslandIndex].islandMission[data.selectedMissionIndex].missionFishData[i].fishData.FishId == fishData.FishId)
             {
-                a = i;
+                missionFishIndex = i;
                 break;
             }
         }
-        PlayerPrefs.SetInt("mIndex", a);
+        PlayerPrefs.SetInt("mIndex", missionFishIndex);
         PlayerPrefs.SetFloat("force", pullingForce);
         // The first five catches store hp 3. Later catches store the fish's own hp, truncated to
         // an int.

@@ -5,13 +5,13 @@ public class FloatingUpDown : MonoBehaviour
     public float amplitude;
     public float speed;
 
-    float tempVal;
+    float startY;
     Vector3 tempPos;
 
     // Start is called before the first frame update
     void Start()
     {
-        tempVal = transform.localPosition.y;
+        startY = transform.localPosition.y;
         tempPos.x = transform.localPosition.x;
         tempPos.z = transform.localPosition.z;
     }
@@ -21,7 +21,7 @@ public class FloatingUpDown : MonoBehaviour
     {
         // Bobs around the starting local y. For example, amplitude 0.5 keeps y within ±0.5 with a
         // period of 2π/speed seconds.
-        tempPos.y = tempVal + amplitude * Mathf.Sin(speed * Time.time);
+        tempPos.y = startY + amplitude * Mathf.Sin(speed * Time.time);
         transform.localPosition = tempPos;
     }
 }

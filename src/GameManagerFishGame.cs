@@ -29,7 +29,7 @@ public class GameManagerFishGame : MonoBehaviour
 
     private static GameManagerFishGame instance;
 
-    private bool sliderValueBool;
+    private bool isSliderFalling;
     private bool isFishLineCasted;
     public bool isReelButtonPressed;
 
@@ -72,10 +72,10 @@ public class GameManagerFishGame : MonoBehaviour
         }
     }
 
-    private void ShowCastLineStatus(string t)
+    private void ShowCastLineStatus(string status)
     {
         fishCaughtText.gameObject.SetActive(true);
-        fishCaughtText.text = t;
+        fishCaughtText.text = status;
     }
     // Update is called once per frame
     void Update()
@@ -84,12 +84,12 @@ public class GameManagerFishGame : MonoBehaviour
         // round trip with maxValue 1. It freezes once the line is cast.
         if (fishLineCastSlider.gameObject.activeSelf && !isFishLineCasted)
         {
-            if (!sliderValueBool)
+            if (!isSliderFalling)
             {
                 fishLineCastSlider.value += Time.deltaTime;
                 if (fishLineCastSlider.value >= fishLineCastSlider.maxValue)
                 {
-                    sliderValueBool = true;
+                    isSliderFalling = true;
                 }
             }
             else
@@ -97,7 +97,7 @@ public class GameManagerFishGame : MonoBehaviour
                 fishLineCastSlider.value -= Time.deltaTime;
                 if (fishLineCastSlider.value <= 0)
                 {
-                    sliderValueBool = false;
+                    isSliderFalling = false;
                 }
             }
         }

@@ -13,7 +13,7 @@ public class Rod : DataLoadSaveManager
     private bool rodQTEactive = true;
     public Slider rodQTE;
     public float speed;
-    private bool rev = true;
+    private bool countingUp = true;
 
     Animator anim;
     [SerializeField] fishingManager man;
@@ -27,7 +27,7 @@ public class Rod : DataLoadSaveManager
 
     private bool renderLine;
     LineRenderer lr;
-    GameObject fishi;
+    GameObject stringPoint;
     public Transform hole1;
     public Transform hole2;
     public Transform hole3;
@@ -68,7 +68,7 @@ public class Rod : DataLoadSaveManager
         // rodMaterilas needs an entry for every selectable gear index.
         rodRenderer.material = rodMaterilas[data.selectedGearIndex];
         lr = GetComponent<LineRenderer>();
-        fishi = GameObject.FindGameObjectWithTag("StringPoint");
+        stringPoint = GameObject.FindGameObjectWithTag("StringPoint");
         right();
     }
 
@@ -95,7 +95,7 @@ public class Rod : DataLoadSaveManager
             lr.SetPosition(3, hole4.position);
             lr.SetPosition(4, hole5.position);
             lr.SetPosition(5, hole6.position);
-            lr.SetPosition(6, fishi.transform.position);
+            lr.SetPosition(6, stringPoint.transform.position);
         }
         rodQTE.value = counter;
         // The counter climbs at speed per second until past maxValue, then falls until below
@@ -103,7 +103,7 @@ public class Rod : DataLoadSaveManager
         // changing them too.
         if (rodQTEactive)
         {
-            if (rev)
+            if (countingUp)
             {
                 if (counter < rodQTE.maxValue)
                 {
@@ -112,11 +112,11 @@ public class Rod : DataLoadSaveManager
                 else if (counter > rodQTE.maxValue)
                 {
                     counter = 499;
-                    rev = false;
+                    countingUp = false;
 
                 }
             }
-            else if (!rev)
+            else if (!countingUp)
             {
                 if (counter > rodQTE.minValue)
                 {
@@ -125,7 +125,7 @@ public class Rod : DataLoadSaveManager
                 else if (counter < rodQTE.minValue)
                 {
                     counter = 1f;
-                    rev = true;
+                    countingUp = true;
 
                 }
             }

@@ -20,13 +20,13 @@ public class StringFish : MonoBehaviour
     /// True in normal play. freeze() clears it, so reel input is ignored and the fish keeps heading
     /// to pullPoint.
     /// </summary>
-    bool frz = true;
+    bool notFrozen = true;
     public float HPperBar;
     int hpBars;
     float currentHPperBar;
     float hp;
     float totalHp;
-    float hpcp;
+    float hpAtLastJump;
 
     float tension;
     float totalTension;
@@ -44,7 +44,7 @@ public class StringFish : MonoBehaviour
 
     bool reel;
 
-    bool actv;
+    bool fishingStarted;
 
     public Slider hpSlider;
     public Slider hpSliderSilhoute;
@@ -97,7 +97,7 @@ public class StringFish : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (actv)
+        if (fishingStarted)
         {
             if (hpMultiplyerText != null)
             {
@@ -170,15 +170,15 @@ public class StringFish : MonoBehaviour
             }
         }
 
-        // hpcp is the health at the last jump. With totalHp 1000 and jumpPercentage 0.2, a jump
-        // follows after more than 200 is lost, but only while cage is set. The checkpoint still
-        // moves when a power-up blocks the event.
-        if (hp < hpcp)
+        // With totalHp 1000 and jumpPercentage 0.2, a jump follows after more than 200 is lost
+        // since the last one, but only while cage is set. The checkpoint still moves when a
+        // power-up blocks the event.
+        if (hp < hpAtLastJump)
         {
             float jumpThreshold = totalHp * jumpPercentage;
-            if (cage && hpcp - hp > jumpThreshold)
+            if (cage && hpAtLastJump - hp > jumpThreshold)
             {
-                hpcp = hp;
+                hpAtLastJump = hp;
                 if (onJumpCalls != null && !powerUpInProgress)
                 {
                     onJumpCalls.Invoke();
@@ -200,7 +200,7 @@ public class StringFish : MonoBehaviour
 
     public void reelDown()
     {
-        if (frz)
+        if (notFrozen)
         {
             reel = true;
             destination = pullPoint;
@@ -209,12 +209,12 @@ public class StringFish : MonoBehaviour
 
     public void reelUp()
     {
-        if (frz)
+        if (notFrozen)
         {
             reel = false;
             destination = lastDestination;
         }
-        else if (!frz)
+        else if (!notFrozen)
         {
             destination = pullPoint;
         }
@@ -223,14 +223,14 @@ public class StringFish : MonoBehaviour
     public void freeze()
     {
         Debug.Log("freeze");
-        frz = false;
+        notFrozen = false;
         destination = pullPoint;
     }
 
     public void unFreeze()
     {
         Debug.Log("melted");
-        frz = true;
+        notFrozen = true;
         destination = lastDestination;
     }
 
@@ -246,7 +246,7 @@ public class StringFish : MonoBehaviour
 
     public void changeDestination()
     {
-        if (frz)
+        if (notFrozen)
         {
             // The integer maximum is exclusive, so the pick is 1 or 2. Only lastDestination changes;
             // the fish goes there on the next release.
@@ -275,7 +275,7 @@ public class StringFish : MonoBehaviour
 
     public void StartFishingQue()
     {
-        actv = true;
+        fishingStarted = true;
         // Starts with the line slack, sending the fish toward the current escape point.
         reelUp();
     }
@@ -290,7 +290,7 @@ public class StringFish : MonoBehaviour
         totalHp = HPperBar * hpBars;
 
         hp = totalHp;
-        hpcp = totalHp;
+        hpAtLastJump = totalHp;
 
         logoHP.value = HPperBar;
 

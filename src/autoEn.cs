@@ -4,12 +4,12 @@ using System.Collections;
 public class autoEn : MonoBehaviour {
 	public GameObject[] explosives;
 	void OnEnable () {
-		StartCoroutine ("des");
+		StartCoroutine ("EnableExplosives");
 		
 	}
 
 
-	IEnumerator des()
+	IEnumerator EnableExplosives()
 	{
 		// Fixed 3.4 s after enable, and it doesn't run if the object is deactivated first.
 		yield return new WaitForSeconds(3.4f);

@@ -19,7 +19,7 @@ public class fish : MonoBehaviour
     private fishingManager man;
     public bool biting;
     public bool caught;
-    private bool oc = true;
+    private bool reportCatch = true;
 
     void Start()
     {
@@ -63,11 +63,11 @@ public class fish : MonoBehaviour
                 caught = true;
                 anim.SetBool("caught", true);
                 save();
-                // oc makes caughtFish fire only once for this fish.
-                if (oc)
+                // reportCatch makes caughtFish fire only once for this fish.
+                if (reportCatch)
                 {
                     man.caughtFish();
-                    oc = false;
+                    reportCatch = false;
                 }
             }
             else

@@ -55,7 +55,7 @@ public class fishingManager : DataLoadSaveManager
     public float Roughness = 4;
     public float FadeOutTime = 0.8f;
 
-    bool c;
+    bool hasBitten;
 
     public void caughtFish()
     {
@@ -272,17 +272,17 @@ public class fishingManager : DataLoadSaveManager
 
     public void generateRandom()
     {
-        List<int> temp = new List<int>();
+        List<int> activeIds = new List<int>();
         for (int i = 0; i < activeFishes.Length; i++)
         {
             if (activeFishes[i].gameObject.activeSelf)
             {
                 // These collected values are FishIds, yet randomBite later uses them as indexes
                 // into activeFishes, so each FishId must equal its fish's array position.
-                temp.Add(activeFishes[i].fishData.FishId);
+                activeIds.Add(activeFishes[i].fishData.FishId);
             }
         }
-        activeFishIndexes = temp.ToArray();
+        activeFishIndexes = activeIds.ToArray();
 
         for (int i = 0; i < activeFishIndexes.Length; i++)
         {
@@ -311,20 +311,21 @@ public class fishingManager : DataLoadSaveManager
         // hold at least two entries.
         randomIndexList.Shuffle();
         Debug.Log("af indexes in List: " + randomIndexList[0] + "," + randomIndexList[1] + "," + randomIndexList[2]);
-        val = randomIndexList[1];
-        Debug.Log("val = " + val);
+        chosenFishIndex = randomIndexList[1];
+        Debug.Log("val = " + chosenFishIndex);
         yield return new WaitForSeconds(5);
-        t = val;
-        // c is never reset, so only the first bite in the lifetime of this component takes effect.
-        if (!c)
+        bitingFishIndex = chosenFishIndex;
+        // hasBitten is never reset, so only the first bite in the lifetime of this component takes
+        // effect.
+        if (!hasBitten)
         {
-            activeFishes[t].Bite();
-            selectedFish = activeFishes[t];
-            c = true;
+            activeFishes[bitingFishIndex].Bite();
+            selectedFish = activeFishes[bitingFishIndex];
+            hasBitten = true;
         }
     }
-    int t;
-    int val;
+    int bitingFishIndex;
+    int chosenFishIndex;
     int rand;
 
     bool isFishChoosed;

@@ -29,11 +29,11 @@ public class ftueTip : MonoBehaviour
     /// <summary>
     /// Each of STARTED and COMPLETED runs at most once per component; later calls are ignored.
     /// </summary>
-    public void STARTED(float i) { if (!started) { StartCoroutine("ts", i);started = true; } }
-    public void COMPLETED(float i) { if (!completed) { StartCoroutine("tc", i);completed = true; } }
-    IEnumerator tc(float i) { yield return new WaitForSecondsRealtime(i); Time.timeScale = 1; tip.SetActive(false); this.gameObject.SetActive(false); }
+    public void STARTED(float i) { if (!started) { StartCoroutine("ShowTip", i);started = true; } }
+    public void COMPLETED(float i) { if (!completed) { StartCoroutine("HideTip", i);completed = true; } }
+    IEnumerator HideTip(float i) { yield return new WaitForSecondsRealtime(i); Time.timeScale = 1; tip.SetActive(false); this.gameObject.SetActive(false); }
     /// <summary>
     /// Waits in real time so the delay still holds while timeScale is slowed.
     /// </summary>
-    IEnumerator ts(float i) { yield return new WaitForSecondsRealtime(i); tip.SetActive(true); if (stopTime) { Time.timeScale = 0.001f; } }
+    IEnumerator ShowTip(float i) { yield return new WaitForSecondsRealtime(i); tip.SetActive(true); if (stopTime) { Time.timeScale = 0.001f; } }
 }

@@ -31,7 +31,7 @@ public class jumpFish : MonoBehaviour {
     public float FadeOutTime = 1;
 
 
-    private GameObject red;
+    private GameObject rod;
 
 
     public GameObject ReelButton;
@@ -43,7 +43,7 @@ public class jumpFish : MonoBehaviour {
         // exist in the scene when Start runs.
         fishi = GameObject.FindGameObjectWithTag("Enemy");
         cs = EZCameraShake.CameraShaker.GetInstance("Shaker");
-        red = GameObject.FindGameObjectWithTag("Rod");
+        rod = GameObject.FindGameObjectWithTag("Rod");
     }
 
 
@@ -83,7 +83,7 @@ private void Update()
     {
         Time.timeScale = 1;
         // A critical hit applies the rod's criticalDamage and halves the line tension.
-        fishi.GetComponent<StringFish>().critDamage(red.GetComponent<Rod>().criticalDamage);
+        fishi.GetComponent<StringFish>().critDamage(rod.GetComponent<Rod>().criticalDamage);
         fishi.GetComponent<StringFish>().divideTension(2);
         StartCoroutine("flash");
     }
@@ -136,7 +136,7 @@ private void Update()
 
         fishIcon.SetActive(true);
         fishi.GetComponent<StringFish>().StartFishingQue();
-        red.GetComponent<Rod>().intiateRope();
+        rod.GetComponent<Rod>().intiateRope();
         intoWater.Play();
         if(this.ReelButton != null)
         {

@@ -65,10 +65,10 @@ public class mAnalyticsManager : MonoBehaviour
         
         // Logs each comma-separated name on its own line. A name without commas logs once, and a
         // null name throws.
-        string[] str = eventName.Split(',');
-        for (int i = 0; i < str.Length; i++)
+        string[] names = eventName.Split(',');
+        for (int i = 0; i < names.Length; i++)
         {
-            Debug.Log("=======" + str[i]);
+            Debug.Log("=======" + names[i]);
         }
     }
 }

@@ -15,7 +15,7 @@ public class prefActivator : MonoBehaviour
     void Start()
     {
         counter = 3;
-        Exxx();
+        ActivateSavedObjects();
     }
 
     void Update()
@@ -26,11 +26,11 @@ public class prefActivator : MonoBehaviour
         if (counter < 0 && !done)
         {
             done = true;
-            Exxx();
+            ActivateSavedObjects();
         }
     }
 
-    private void Exxx()
+    private void ActivateSavedObjects()
     {
         foreach (GameObject go in objects)
         {

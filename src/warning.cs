@@ -8,7 +8,7 @@ public class warning : MonoBehaviour
     public GameObject y;
 
     bool shown;
-    bool act;
+    bool activated;
 
     /// <summary>
     /// w stays visible only while an Enemy-tagged collider is inside.
@@ -22,7 +22,7 @@ public class warning : MonoBehaviour
 
         // The tip runs once, on the first entry of any collider after ACTIVVV, tagged or not. y
         // must carry ftueTip.
-        if (!shown && act)
+        if (!shown && activated)
         {
             shown = true;
 
@@ -40,7 +40,7 @@ public class warning : MonoBehaviour
 
     public void ACTIVVV()
     {
-        act = true;
+        activated = true;
     }
 
     private void OnTriggerExit(Collider other)

@@ -357,10 +357,10 @@ namespace DRAVOLIN.Managers
 
 
             var ratingVal = PlayerPrefs.GetInt("rateus", 0);
-            int rt = PlayerPrefs.GetInt("lvl", 0);
-            if (rt > 0)
+            int levelsPlayed = PlayerPrefs.GetInt("lvl", 0);
+            if (levelsPlayed > 0)
             {
-                if (rt % 2 == 0)
+                if (levelsPlayed % 2 == 0)
                 {
                     if (ratingVal != -1)
                     {
