@@ -393,7 +393,7 @@ namespace DRAVOLIN.Managers
             dontPause = true;
             if (GameConstants.isGameOver) return;
             GameConstants.isGameOver = true;
-            if (GameConstants.LEVELNO < 9 && GameConstants.LEVELNO == PlayerPrefs.GetInt(GameConstants.LevelNoPref, 1))
+            if (GameConstants.LEVELNO < GameConstants.MAX_MISSIONS && GameConstants.LEVELNO == PlayerPrefs.GetInt(GameConstants.LevelNoPref, 1))
             {
                 PlayerPrefs.SetInt(GameConstants.LevelNoPref, GameConstants.LEVELNO + 1);
             }

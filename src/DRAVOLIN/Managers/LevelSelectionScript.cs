@@ -72,7 +72,7 @@ namespace DRAVOLIN.Managers
                 next = false;
             }
 
-            if (PlayerPrefs.GetInt(GameConstants.LevelNoPref) == 9)
+            if (PlayerPrefs.GetInt(GameConstants.LevelNoPref) == GameConstants.MAX_MISSIONS)
             {
                 rewardedVideoButton.SetActive(false);
             }
@@ -309,7 +309,7 @@ namespace DRAVOLIN.Managers
         //   Use for Rewaded Video
         public void CompleteReward()
         {
-            if (PlayerPrefs.GetInt(GameConstants.LevelNoPref) < 9)
+            if (PlayerPrefs.GetInt(GameConstants.LevelNoPref) < GameConstants.MAX_MISSIONS)
             {
                 PlayerPrefs.SetInt(GameConstants.LevelNoPref, PlayerPrefs.GetInt(GameConstants.LevelNoPref) + 1);
                 PlayerPrefs.Save();
