@@ -122,12 +122,16 @@ namespace DRAVOLIN.Managers
             ObjectiveText.text = "";
             for (int i = 0; i < Obj.Length; i++)
             {
+                // The typing clip is started only when it is not already playing, so clips do not
+                // stack.
                 if (!TypeAudio.isPlaying)
                 {
                     TypeAudio.PlayOneShot(typeclip);
                 }
                 ObjectiveText.text += Obj[i];
 
+                // Each character waits two end-of-frame yields. A 30-character objective takes
+                // about 60 frames.
                 yield return new WaitForEndOfFrame();
                 yield return new WaitForEndOfFrame();
             }
@@ -169,8 +173,6 @@ namespace DRAVOLIN.Managers
             LevelSelectionScript.next = false;
             instance = this;
 
-            // Each character waits two end-of-frame yields. A 30-character objective takes about
-            // 60 frames.
             revived = false;
 
             onStart.Invoke();
@@ -180,8 +182,8 @@ namespace DRAVOLIN.Managers
 
             HideControlls();
 
-            // The typing clip is started only when it is not already playing, so clips do not
-            // stack.
+            // ClearCanvas runs before StartGame, so StartGame can turn the minimap back on.
+            // isGameStarted is reset here and then set to true again.
             ClearCanvas();
             GameConstants.isGameOver = false;
             GameConstants.isGameStarted = false;
@@ -192,6 +194,7 @@ namespace DRAVOLIN.Managers
             }
             StartGame();
 
+            // The lvl counter goes up each time this scene starts. The first run stores 1.
             if (PlayerPrefs.GetInt("lvl", 0) > 0)
             {
                 level = PlayerPrefs.GetInt("lvl");
@@ -217,8 +220,6 @@ namespace DRAVOLIN.Managers
 
 
             if (MiniMap != null) MiniMap.SetActive(true);
-            // ClearCanvas runs before StartGame, so StartGame can turn the minimap back on.
-            // isGameStarted is reset here and then set to true again.
             GameConstants.isGameStarted = true;
             if (ObjectiveDLG != null) ObjectiveDLG.SetActive(false);
             ShowControlls();
@@ -238,7 +239,6 @@ namespace DRAVOLIN.Managers
             if (GamePlaySound != null) GamePlaySound.Stop();
             LevelFailDLG.SetActive(true);
             onFail.Invoke();
-            // The lvl counter goes up each time this scene starts. The first run stores 1.
             if (PlayerPrefs.GetInt("RemoveAds", 0) != 1)
             {
                 Analytics.Transaction("Interstatial", 0.0m, "USD");
@@ -255,6 +255,8 @@ namespace DRAVOLIN.Managers
 
             foreach (AudioSource audioS in allAudioSources)
             {
+                // Sources on objects named ButtonPress stay unmuted, so button clicks are still
+                // heard while everything else is muted.
                 if (audioS.gameObject.name != "ButtonPress")
                 {
                     audioS.mute = true;
@@ -266,6 +268,7 @@ namespace DRAVOLIN.Managers
         {
             AudioSource[] allAudioSources = FindObjectsOfType<AudioSource>();
 
+            // Every source is unmuted, including any that were muted before.
             foreach (AudioSource audioS in allAudioSources)
             {
                 audioS.mute = false;
@@ -274,6 +277,7 @@ namespace DRAVOLIN.Managers
 
         public void LevelFailReciever(int val)
         {
+            // The int is cast without a range check: 0 None, 1 Timeout, 2 Kill, 3 Suicide.
             DefaultFailReason = (FailReason)val;
             LevelFailed();
         }
@@ -289,8 +293,6 @@ namespace DRAVOLIN.Managers
             UnMuteAllAudio();
             RevivePanel.SetActive(false);
             LevelFailDLG.SetActive(false);
-            // Sources on objects named ButtonPress stay unmuted, so button clicks are still heard
-            // while everything else is muted.
             Invoke("revive", 1);
             onRevive.Invoke();
 
@@ -334,7 +336,6 @@ namespace DRAVOLIN.Managers
             RevivePanel.SetActive(false);
 
             GameConstants.isGameOver = true;
-            // UnMuteAllAudio unmutes every source, including any that were muted before.
             StartCoroutine(LevelFailedCo(0, DefaultFailReason));
         }
 
@@ -343,6 +344,8 @@ namespace DRAVOLIN.Managers
             HideControlls();
             ClearCanvas();
 
+            // The wait comes before muting, so the final gameplay moment is still heard before
+            // the dialog shows.
             yield return new WaitForSeconds(wait);
             MuteAllAudio();
             if (GamePlaySound != null) GamePlaySound.Stop();
@@ -351,7 +354,6 @@ namespace DRAVOLIN.Managers
 
             if (headshotCount != null) headshotCount.text = "";
             LevelCompleteDLG.SetActive(true);
-            // The int is cast without a range check: 0 None, 1 Timeout, 2 Kill, 3 Suicide.
             GameAnalytics.NewDesignEvent("UI_Navigation:Gameplay_Screen:LevelComplete:Selected_Ocean" + data.selectedOceanIndex + ":Selected_Mission" + data.selectedMissionIndex);
             onComplete.Invoke();
 
@@ -379,8 +381,6 @@ namespace DRAVOLIN.Managers
 
             if (PlayerPrefs.GetInt("RemoveAds", 0) != 1)
             {
-                // The wait comes before muting, so the final gameplay moment is still heard before
-                // the dialog shows.
                 Analytics.Transaction("Interstatial", 0.0m, "USD");
             }
 
@@ -393,6 +393,9 @@ namespace DRAVOLIN.Managers
             dontPause = true;
             if (GameConstants.isGameOver) return;
             GameConstants.isGameOver = true;
+            // Only the highest unlocked level, which defaults to 1, moves the unlock forward. For
+            // example, a stored value of 3 and LEVELNO 3 become 4. Replaying an earlier level
+            // changes nothing.
             if (GameConstants.LEVELNO < GameConstants.MAX_MISSIONS && GameConstants.LEVELNO == PlayerPrefs.GetInt(GameConstants.LevelNoPref, 1))
             {
                 PlayerPrefs.SetInt(GameConstants.LevelNoPref, GameConstants.LEVELNO + 1);
@@ -400,6 +403,9 @@ namespace DRAVOLIN.Managers
             StartCoroutine(LevelCompleteCo(WaitBeforeLC));
         }
 
+        /// <summary>
+        /// A timeScale of 0 freezes WaitForSeconds and deltaTime. Resume sets it back to 1.
+        /// </summary>
         public void Pause()
         {
             if(dontPause == false)
@@ -485,13 +491,11 @@ namespace DRAVOLIN.Managers
 
         public void ShowAd()
         {
+            // The ad is skipped when no AdsPlugin instance exists.
             if (AdsPlugin.Instance)
                 AdsPlugin.Instance.showInterstitialAd(MediationSettings.interOnSelectionAdUnitId);
         }
 
-        /// <summary>
-        /// A timeScale of 0 freezes WaitForSeconds and deltaTime. Resume sets it back to 1.
-        /// </summary>
         public void HideRectangleAd()
         {
             if (AdsPlugin.Instance)
@@ -508,9 +512,8 @@ namespace DRAVOLIN.Managers
         {
             ButtonClickAudioSource.Play();
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
-            // Only the highest unlocked level, which defaults to 1, moves the unlock forward. For
-            // example, a stored value of 3 and LEVELNO 3 become 4. Replaying an earlier level
-            // changes nothing.
+            // The -1 value stops the rating prompt in LevelCompleteCo. Save writes it to
+            // disk immediately.
             PlayerPrefs.SetInt("rateus", -1);
             PlayerPrefs.Save();
             RateUSDLG.SetActive(false);
@@ -579,7 +582,6 @@ namespace DRAVOLIN.Managers
                     tempColor = FadePanel.color;
                     tempColor.a = 0;
                     FadePanel.color = tempColor;
-                    // The ad is skipped when no AdsPlugin instance exists.
                     FadePanel.gameObject.SetActive(true);
                     time = 0f;
                     while (time <= duration)
@@ -590,8 +592,6 @@ namespace DRAVOLIN.Managers
                         FadePanel.color = tempColor;
                         yield return new WaitForFixedUpdate();
                     }
-                    // The -1 value stops the rating prompt in LevelCompleteCo. Save writes it to
-                    // disk immediately.
                     break;
                 case FadeType.Out:
                     tempColor = FadePanel.color;
